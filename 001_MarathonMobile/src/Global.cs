@@ -18,9 +18,9 @@ namespace Marathon.Mobile
 	{
 		static Global()
 		{
-			// CodeBase is the assembly path. The trailing separator lets callers append file names
-			// directly.
-			appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\";
+			// CodeBase is the assembly's URI; its local path gives the folder. The trailing separator
+			// lets callers append file names directly.
+			appPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\";
 
 			XmlRepository repo = new XmlRepository();
 			Settings = repo.GetSettings();

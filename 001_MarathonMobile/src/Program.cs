@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Marathon.Mobile.Model;
 using Marathon.Mobile.Presentation.UserInterface;
 using Marathon.Mobile.Properties;
 using Marathon.Shared.Services.LogServices;
@@ -51,7 +52,7 @@ namespace Marathon.Mobile
             {
                 // Logging must not throw from inside the unhandled-exception handler, so any
                 // failure here is swallowed.
-                LogService.Get().WriteLine(DeviceLogLevel.Information, e.ExceptionObject.ToString());
+                LogService.Get().WriteLine(DeviceLogLevel.Normal, e.ExceptionObject.ToString());
             }
             catch (Exception)
             {

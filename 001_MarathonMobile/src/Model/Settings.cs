@@ -567,7 +567,7 @@ namespace Marathon.Mobile.Model
                         Language = "", //Means automatic
                         Skin = "Default",
                         LandscapeSkin = "Default",
-                        MeasureUnit = MeasureUnit.Metric,
+                        MeasureUnit = MeasureUnit.Meters,
                         Announcements = AnnouncementSettings.Default,
                         GoalComparation = new GoalComparationSettings(),
                         CalibrationValue = 1,

@@ -1,6 +1,7 @@
 using System;
 using Marathon.Mobile.Model.Enums;
 using Marathon.Shared.Model.Enums;
+using ItemType = Marathon.Shared.Model.Enums.ItemType;
 
 namespace Marathon.Mobile.Model
 {

@@ -53,9 +53,9 @@ namespace Marathon.Mobile.Model
             {
                 // Looks up calibration by Id with no sprint object, then scales the stored raw
                 // distance; every read repeats the lookup.
-                Sprint sprint = null;
+                Track track = null;
                 var calibrationService = new CalibrationService();
-                var calibration = calibrationService.Get(Id, sprint, true);
+                var calibration = calibrationService.Get(Id, track, true);
                 var result = RawDistance * calibration.CalibrationValue;
                 return result;
             }

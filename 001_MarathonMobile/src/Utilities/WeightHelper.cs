@@ -17,7 +17,7 @@ namespace Marathon.Mobile.Utilities
 			// becomes 907.18474 g.
 			switch (unit)
 			{
-				case WeightUnit.Kilogram:
+				case WeightUnit.KiloGrams:
 					return value*1000.0;
 
 				default:
@@ -35,7 +35,7 @@ namespace Marathon.Mobile.Utilities
 		{
 			switch (unit)
 			{
-				case WeightUnit.Kilogram:
+				case WeightUnit.KiloGrams:
 					return value*.001;
 
 				default:
@@ -56,7 +56,7 @@ namespace Marathon.Mobile.Utilities
 			// Always shows two decimals in the current culture, so 1500 g in kilograms prints as
 			// "1.50".
 			string value = FromGrams(weightInGrams, unit).ToString("0.00");
-			return value + " " + ((unit == WeightUnit.Kilogram)
+			return value + " " + ((unit == WeightUnit.KiloGrams)
 				? MiscFormResources.WeightUnitKg
 				: MiscFormResources.WeightUnitLbs);
 		}

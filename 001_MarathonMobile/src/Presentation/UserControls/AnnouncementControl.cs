@@ -124,7 +124,7 @@ namespace Marathon.Mobile.Presentation.UserControls
 
         private string GetAnnouncementString()
         {
-            if (_mode == AnnouncementMode.Laps)
+            if (_mode == AnnouncementMode.Time)
             {
                 return string.Format(MiscFormResources.AnnouncementInterval, Value);
             }
@@ -172,7 +172,7 @@ namespace Marathon.Mobile.Presentation.UserControls
         {
             _mode = mode;
 
-            if (mode == AnnouncementMode.Laps)
+            if (mode == AnnouncementMode.Time)
             {
                 trackBar.Minimum = 1;
                 trackBar.SmallChange = 1;
@@ -192,10 +192,10 @@ namespace Marathon.Mobile.Presentation.UserControls
             }
 
             // Laps start at 5; distance mode starts at step 10, which Value reports as 1000.
-            trackBar.Value = (mode == AnnouncementMode.Laps) ? 5 : 10;
+            trackBar.Value = (mode == AnnouncementMode.Time) ? 5 : 10;
             // Forces ValueChanged even when the default equals the current position, so the
             // caption picks up the new mode's format.
-            ChangeValueEnsureIndexChange(trackBar, (mode == AnnouncementMode.Laps) ? 5 : 10);
+            ChangeValueEnsureIndexChange(trackBar, (mode == AnnouncementMode.Time) ? 5 : 10);
         }
 
         /// <summary>

@@ -8,6 +8,8 @@ using Marathon.Mobile.Presentation.UserControls;
 
 namespace Marathon.Mobile.Presentation.UserInterface
 {
+    using Resources = Marathon.Mobile.Presentation.UserInterface;
+
     public partial class AnnouncementForm : Form 
     {
         private readonly AnnouncementServiceManager _manager;

@@ -144,7 +144,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             rbGeneric.Text = MiscFormResources.GoalRadioButton_Generic;
             rbPreviousResult.Text = MiscFormResources.GoalRadioButton_PreviousResult;
             lblDistance.Text = MiscFormResources.Distance;
-            if (Global.Settings.MeasureUnit == MeasureUnit.Metric)
+            if (Global.Settings.MeasureUnit == MeasureUnit.Meters)
             {
                 lblDistance.Text += " (km)";
             }
@@ -305,7 +305,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         private double ConvertDistanceToMeters(double distance)
         {
-            if (Global.Settings.MeasureUnit == MeasureUnit.Metric)
+            if (Global.Settings.MeasureUnit == MeasureUnit.Meters)
             {
                 return distance * 1000;
             }
@@ -319,7 +319,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         private double ConvertDistanceFromMeters(double meters)
         {
-            if (Global.Settings.MeasureUnit == MeasureUnit.Metric)
+            if (Global.Settings.MeasureUnit == MeasureUnit.Meters)
             {
                 return meters / 1000;
             }

@@ -235,6 +235,12 @@ namespace Marathon.Mobile.Presentation.UserInterface {
             }
         }
         
+        public static string BetaWarning {
+            get {
+                return ResourceManager.GetString("BetaWarning", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Background Image.
         /// </summary>

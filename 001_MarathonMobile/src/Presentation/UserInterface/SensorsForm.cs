@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 using Marathon.Mobile.Model;
 using Marathon.Mobile.Services;
+using SensorServices = Marathon.Mobile.Services.SensorServices;
 
 namespace Marathon.Mobile.Presentation.UserInterface
 {

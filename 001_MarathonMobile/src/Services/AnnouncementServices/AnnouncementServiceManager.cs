@@ -220,7 +220,7 @@ namespace Marathon.Mobile.Services.AnnouncementServices
 				}
 				catch(RepositoryException ex)
 				{
-					LogService.Get().WriteLine(DeviceLogLevel.Warning, string.Format("{0}:{1}", ex.GetType(), ex.Message));
+					LogService.Get().WriteLine(DeviceLogLevel.Normal, string.Format("{0}:{1}", ex.GetType(), ex.Message));
 				}
 			}
 		}

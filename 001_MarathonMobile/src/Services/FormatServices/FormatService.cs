@@ -30,9 +30,9 @@ namespace Marathon.Mobile.Services.FormatServices
                 // A new provider is built on each read, so a changed setting applies from the next
                 // format call. Imperial speed always uses miles; metric speed follows the time
                 // unit, distance unit and inversion settings.
-                return _settings.MeasureUnit == MeasureUnit.International ?
+                return _settings.MeasureUnit == MeasureUnit.Meters ?
                     (IFormatProvider) new MetricFormatProvider(_settings.TimeUnit, _settings.MetricDistanceUnit, _settings.InvertTimeAndDistanceUnits) :
-                    (IFormatProvider)new ImperialFormatProvider(true, _settings.InvertTimeAndDistanceUnits, ImperialDistanceUnit.Miles);
+                    (IFormatProvider)new ImperialFormatProvider(true, _settings.InvertTimeAndDistanceUnits, ImperialDistanceUnit.Mile);
             }
         }
 
@@ -45,9 +45,9 @@ namespace Marathon.Mobile.Services.FormatServices
             {
                 // Distance formatting ignores the time unit and the inversion setting, unlike the
                 // speed provider.
-                return _settings.MeasureUnit == MeasureUnit.International ?
+                return _settings.MeasureUnit == MeasureUnit.Meters ?
                     (IFormatProvider) new MetricFormatProvider(false) :
-                    (IFormatProvider)new ImperialFormatProvider(false, false, ImperialDistanceUnit.Kilometers);
+                    (IFormatProvider)new ImperialFormatProvider(false, false, ImperialDistanceUnit.Auto);
             }
         }
     }

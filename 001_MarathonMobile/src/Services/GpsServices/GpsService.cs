@@ -241,7 +241,7 @@ namespace Marathon.Mobile.Services.GpsServices
             var newCoordinate = new EarthCoordinate(position.Latitude, position.Longitude, 0);
             bool realistic = true;
 
-            double distanceInMeters = EarthCalculationUtility.DistanceInMeters(oldCoordinate, newCoordinate, LatitudeUnitType.Degrees);
+            double distanceInMeters = EarthCalculationUtility.DistanceInMeters(oldCoordinate, newCoordinate, LatitudeUnitType.Degree);
             if (distanceInMeters > 2500)
             {
                 realistic = false;
@@ -260,7 +260,7 @@ namespace Marathon.Mobile.Services.GpsServices
 
             if (!realistic)
             {
-                LogService.Get().WriteLine(DeviceLogLevel.Warning, string.Format("Unrealistic movement detected. {0} to {1}", oldCoordinate, newCoordinate));
+                LogService.Get().WriteLine(DeviceLogLevel.Normal, string.Format("Unrealistic movement detected. {0} to {1}", oldCoordinate, newCoordinate));
                 _realisticIgnoreCount++;
             }
 
@@ -269,7 +269,7 @@ namespace Marathon.Mobile.Services.GpsServices
             // more than 2500 m is taken up within three readings.
             if (_realisticIgnoreCount >= 3)
             {
-                LogService.Get().WriteLine(DeviceLogLevel.Warning, "Unrealistic count => 3, accepting coordinate anyway...");
+                LogService.Get().WriteLine(DeviceLogLevel.Normal, "Unrealistic count => 3, accepting coordinate anyway...");
                 realistic = true;
             }
 
@@ -394,7 +394,7 @@ namespace Marathon.Mobile.Services.GpsServices
 
         private void GpsValidStatusChange(bool valid, bool firstFix)
         {
-            LogService.Get().WriteLine(DeviceLogLevel.Warning, "GpsValidStatusChange( " + valid + ")");
+            LogService.Get().WriteLine(DeviceLogLevel.Normal, "GpsValidStatusChange( " + valid + ")");
 
             if (!_threadContext.IsDisposed)
             {

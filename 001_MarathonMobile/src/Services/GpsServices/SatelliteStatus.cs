@@ -1,6 +1,7 @@
 namespace Marathon.Mobile.Services.GpsServices
 {
     using Marathon.Mobile.ManagedGpsApi;
+    using HardwareDevice = Marathon.Mobile.ManagedGpsApi.HardwareDevice;
 
     public class SatelliteStatus
     {

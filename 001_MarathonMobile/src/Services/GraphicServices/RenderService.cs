@@ -14,6 +14,7 @@ using Marathon.Shared.Services.InfoServices;
 using Marathon.Shared.Services.MetabolicCostServices;
 using Marathon.Shared.Services.RenderServices;
 using ChartType = Marathon.Mobile.Model.Enums.ChartType;
+using ItemType = Marathon.Shared.Model.Enums.ItemType;
 
 namespace Marathon.Mobile.Services.GraphicServices
 {
@@ -91,7 +92,7 @@ namespace Marathon.Mobile.Services.GraphicServices
                 switch (item.Type)
                 {
                     case ItemType.TimeElapsed:
-                    case ItemType.Speed:
+                    case ItemType.AverageSpeed:
                     case ItemType.CurrentSpeed:
                     case ItemType.Distance:
                     case ItemType.AltitudeGained:
@@ -149,7 +150,7 @@ namespace Marathon.Mobile.Services.GraphicServices
                         case ItemType.AltitudeLost:
                             text = string.Format(_formatService.DistanceFormatProvider, "{0:###S}", sprint.AltitudeLost);
                             break;
-                        case ItemType.Speed:
+                        case ItemType.AverageSpeed:
                             // A sprint with no elapsed time or distance can give NaN or infinity.
                             // Those show as 0 instead of failing to format.
                             double averageSpeed =
@@ -227,7 +228,7 @@ namespace Marathon.Mobile.Services.GraphicServices
                         case ItemType.CurrentSpeedDescription:
                             text = string.Format(_formatService.SpeedFormatProvider, @"{0} {1:S}", MainResources.CurrentSpeedDescription, string.Empty);
                             break;
-                        case ItemType.ModelDiagram:
+                        case ItemType.DiagramDescription:
                             if (Global.Settings.DiagramType == DiagramType.Map)
                             {
                                 text = MainResources.MapDiagramDescription;
@@ -373,7 +374,7 @@ namespace Marathon.Mobile.Services.GraphicServices
             {
                 // The diagram caption depends on the chosen diagram type, so it is refreshed
                 // before the chart itself.
-                RedrawSkinItem(sprint, null, ItemType.ModelDiagram);
+                RedrawSkinItem(sprint, null, ItemType.DiagramDescription);
 
                 // A sprint with no nodes has nothing to chart. The old image is replaced by a
                 // blank one so an earlier chart does not stay on screen.
@@ -500,9 +501,9 @@ namespace Marathon.Mobile.Services.GraphicServices
 
                 // The caption item is invalidated too, because RedrawDiagram refreshed its text
                 // for the new diagram type.
-                if (Skin.Items.ContainsKey(ItemType.ModelDiagram))
+                if (Skin.Items.ContainsKey(ItemType.DiagramDescription))
                 {
-                    SkinItem descriptionExtension = Skin.Items[ItemType.ModelDiagram];
+                    SkinItem descriptionExtension = Skin.Items[ItemType.DiagramDescription];
                     InvokeInvalidate(descriptionExtension);
                 }
             }

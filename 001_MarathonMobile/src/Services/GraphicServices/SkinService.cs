@@ -16,14 +16,14 @@ namespace Marathon.Mobile.Services.GraphicServices
         public static Skin  GetSkin(Size size, string skinName, Graphics graphics)
         {
             var skin = new Skin();
-            LogService.Get().WriteLine(DeviceLogLevel.Info, "[SkinService.GetSkin()] Width:" + size.Width + " Height:" + size.Height + " PreferredSkin:" + skinName);
+            LogService.Get().WriteLine(DeviceLogLevel.Normal, "[SkinService.GetSkin()] Width:" + size.Width + " Height:" + size.Height + " PreferredSkin:" + skinName);
 
             var repository = new XmlRepository();
             var skinReference = repository.GetSkin(skinName, size);
 
             if (skinReference == null)
             {
-                LogService.Get().WriteLine(DeviceLogLevel.Info, "[MainForm.ReloadSkin()] Failed to load skin");
+                LogService.Get().WriteLine(DeviceLogLevel.Normal, "[MainForm.ReloadSkin()] Failed to load skin");
                 throw new GraphicsService.SkinLoadException(MainResources.FailedToLoadSkin);
             }
 
@@ -42,7 +42,7 @@ namespace Marathon.Mobile.Services.GraphicServices
                 if (backgroundImage == null)
                 {
                     backgroundImage = new Bitmap(1, 1);
-                    LogService.Get().WriteLine(DeviceLogLevel.Warn,
+                    LogService.Get().WriteLine(DeviceLogLevel.Normal,
                                                string.Format("Failed to load background image: {0}",
                                                              skinReference.BackgroundImage));
                 }
@@ -57,7 +57,7 @@ namespace Marathon.Mobile.Services.GraphicServices
             }
             catch (FileNotFoundException ex)
             {
-                LogService.Get().WriteLine(DeviceLogLevel.Warn,
+                LogService.Get().WriteLine(DeviceLogLevel.Normal,
                                            "Failed to load background image. " + ex.ToString());
                 throw new GraphicsService.SkinLoadException("Failed to load background image");
             }
@@ -119,7 +119,7 @@ namespace Marathon.Mobile.Services.GraphicServices
 
             if (!bestFittingSkinSize.HasValue)
             {
-                LogService.Get().WriteLine(DeviceLogLevel.Warn, "[MainForm.ReloadSkin()] Could not find a suitable skin for Width:" + formSize.Width + " Height:" + formSize.Height);
+                LogService.Get().WriteLine(DeviceLogLevel.Normal, "[MainForm.ReloadSkin()] Could not find a suitable skin for Width:" + formSize.Width + " Height:" + formSize.Height);
                 throw new GraphicsService.SkinLoadException(
                     string.Format(MainResources.NoSuitableSkinForResFormatString, formSize.Width,
                                   formSize.Height));

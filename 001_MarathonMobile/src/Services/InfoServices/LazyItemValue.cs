@@ -1,4 +1,4 @@
-namespace Marathon.Mobile.Services.InfoServices
+namespace Marathon
 {
     /// <summary>
     /// Defers the value until first read, then caches it; later changes to the source are not seen.

@@ -64,7 +64,7 @@ namespace Marathon.Mobile.Services.PersistanceServices
 							}
 							catch(Exception ex)
 							{
-                                Marathon.Shared.Services.LogServices.LogService.Get().WriteLine(Marathon.Shared.Services.LogServices.DeviceLogLevel.Important, "Failed to load persisted state: " + ex);
+                                Marathon.Shared.Services.LogServices.LogService.Get().WriteLine(Marathon.Shared.Services.LogServices.DeviceLogLevel.Error, "Failed to load persisted state: " + ex);
 								break;
 							}
 						}

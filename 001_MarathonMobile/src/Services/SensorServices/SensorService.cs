@@ -95,7 +95,7 @@ namespace Marathon.Mobile.Services.SensorServices
                         }
                         catch (Exception ex)
                         {
-                            LogService.Get().WriteLine(DeviceLogLevel.Exception, string.Format("Exception in sensor service worker thread: {0}", ex));
+                            LogService.Get().WriteLine(DeviceLogLevel.Error, string.Format("Exception in sensor service worker thread: {0}", ex));
                         }
                     }
                 }

@@ -33,7 +33,7 @@ namespace Marathon.Mobile.Services.TrialServices
             catch(Exception ex)
             {
                 // Registry failures are only logged, and the app keeps running.
-                LogService.Get().WriteLine(DeviceLogLevel.Full, ex.ToString());
+                LogService.Get().WriteLine(DeviceLogLevel.Verbose, ex.ToString());
             }
         }
 
@@ -114,7 +114,7 @@ namespace Marathon.Mobile.Services.TrialServices
             }
             catch (Exception ex)
             {
-                LogService.Get().WriteLine(DeviceLogLevel.Full, ex.ToString());
+                LogService.Get().WriteLine(DeviceLogLevel.Verbose, ex.ToString());
             }
         }
 

@@ -71,7 +71,7 @@ namespace Marathon.Mobile.Services.UploadService
                 if (response.StatusCode != HttpStatusCode.OK)
                     respLevel = DeviceLogLevel.Error;
 
-                LogService.Get().WriteLine(DeviceLogLevel.Diagnostic, "Tweet sent with response " + response.StatusCode);
+                LogService.Get().WriteLine(DeviceLogLevel.Verbose, "Tweet sent with response " + response.StatusCode);
                 LogService.Get().WriteLine(respLevel, "Twitter Response: " + response.Content);
 
                 // A 403 whose body reports a duplicate status also counts as Success, so resending

@@ -95,7 +95,7 @@ namespace Marathon.Mobile.Services.UploadService
 						LogService.Get().WriteLine(DeviceLogLevel.Error, "TweetResultEnum.OldVersion: " + twitResult.StatusMessagek__BackingField);
 						throw new ServiceException(String.Format(MiscFormResources.UploadFailed_OldVersion, MiscFormResources.Url));
 				}
-				LogService.Get().WriteLine(DeviceLogLevel.Info, "Sucessfully got Tweet Info");
+				LogService.Get().WriteLine(DeviceLogLevel.Normal, "Sucessfully got Tweet Info");
 			}
 
 			if (sendResult != null)
@@ -110,7 +110,7 @@ namespace Marathon.Mobile.Services.UploadService
 						LogService.Get().WriteLine(DeviceLogLevel.Error, "Failed to send tweet due to auth problems");
 						throw new ServiceException(MiscFormResources.UploadTweetFailedAuth);
 				}
-				LogService.Get().WriteLine(DeviceLogLevel.Info, "Sucessfully sent Tweet");
+				LogService.Get().WriteLine(DeviceLogLevel.Normal, "Sucessfully sent Tweet");
 			}
 		}
 	}

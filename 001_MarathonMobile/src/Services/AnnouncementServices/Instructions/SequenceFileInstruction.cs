@@ -15,7 +15,7 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Instructions
         /// Language and voice are read from the global announcement settings at construction, not
         /// at play time.
         /// </summary>
-        public SequenceFileInstruction(string[] files)
+        public SequenceFileInstruction(params string[] files)
         {
             _files = files;
             _language = Global.Settings.Announcements.Language;

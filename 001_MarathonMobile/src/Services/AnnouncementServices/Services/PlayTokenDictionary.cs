@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Marathon.Mobile.Services.AnnouncementServices.Instructions;
+
+namespace Marathon.Mobile.Services.AnnouncementServices.Services
+{
+    /// <summary>
+    /// The instructions a service offers for its template's tokens; Valid is false when the
+    /// service has nothing to announce.
+    /// </summary>
+    public class PlayTokenDictionary : Dictionary<string, IPlayInstruction>
+    {
+        public bool Valid { get; set; }
+    }
+}
