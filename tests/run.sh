@@ -3,6 +3,8 @@
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 dotnet build "$root/tests/Marathon.Tests/Marathon.Tests.csproj" -nologo -v q
+# The device's \Windows folder with its sounds (stand-in in stubs/Windows).
+[ -e /Windows ] || ln -s "$root/stubs/Windows" /Windows
 cd "$root/001_MarathonMobile/bin/Debug"
 export XDG_CONFIG_HOME=$(mktemp -d) MONO_IOMAP=all
 export ALSA_CONFIG_PATH=/usr/share/alsa/alsa.conf:$root/stubs/alsa.conf

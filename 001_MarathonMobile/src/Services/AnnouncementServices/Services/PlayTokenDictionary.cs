@@ -9,6 +9,14 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Services
     /// </summary>
     public class PlayTokenDictionary : Dictionary<string, IPlayInstruction>
     {
+        /// <summary>
+        /// A service that does not say otherwise always has something to announce.
+        /// </summary>
+        public PlayTokenDictionary()
+        {
+            Valid = true;
+        }
+
         public bool Valid { get; set; }
     }
 }
