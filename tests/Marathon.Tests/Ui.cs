@@ -44,12 +44,19 @@ namespace Marathon.Tests
             var before = Application.OpenForms.Cast<Form>().ToList();
             var seen = new System.Collections.Generic.List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            var watch = Stopwatch.StartNew();
+            var opened = new System.Collections.Generic.List<Form>();
             timer.Tick += (s, e) =>
                 {
+                    // A dialog that waits too long is closed, so the test fails instead of hanging.
+                    if (watch.Elapsed.TotalSeconds > 30)
+                        foreach (var form in opened.Where(f => f.Visible).Reverse().ToList())
+                            Answer(form, DialogResult.Abort);
                     var top = Application.OpenForms.Cast<Form>().LastOrDefault(f => !before.Contains(f) && f.Visible);
                     if (top == null) return;
                     before.Add(top);
-                    if (top.GetType().Name == "MessageBoxForm")
+                    opened.Add(top);
+                    if (IsMessageBox(top))
                         seen.Add(string.Join(" ", top.Controls.Cast<Control>().Select(c => c.Text).Concat(new[] { MessageText(top) })));
                     answer(top);
                 };
@@ -71,8 +78,25 @@ namespace Marathon.Tests
             return field != null ? Convert.ToString(field.GetValue(box)) : string.Empty;
         }
 
+        public static bool IsMessageBox(Form form)
+        {
+            return form.GetType().Name == "MessageBoxForm";
+        }
+
         /// <summary>
-        /// Closes a message box with the given answer.
+        /// Answers every message box with the given answer, and leaves other forms alone.
+        /// </summary>
+        public static Action<Form> AnswerBoxes(DialogResult result)
+        {
+            return form =>
+                {
+                    if (IsMessageBox(form))
+                        Answer(form, result);
+                };
+        }
+
+        /// <summary>
+        /// Closes a form with the given answer.
         /// </summary>
         public static void Answer(Form form, DialogResult result)
         {

@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Marathon.Mobile;
+using Marathon.Mobile.Model;
+using Marathon.Mobile.Presentation.UserInterface;
+using Marathon.Mobile.Services.CalibrationServices;
+using Marathon.Mobile.Services.UploadService;
+using Marathon.Shared.Utilities;
+using Marathon.StandInServer;
+using Xunit;
+
+namespace Marathon.Tests
+{
+    public class UploadTests : IDisposable
+    {
+        private readonly Server _server;
+        private readonly Track _track = new Track { Id = Guid.NewGuid(), Name = "Park" };
+
+        public UploadTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _server = new Server(port);
+            _server.Start();
+            Global.Settings.OnlineServiceUrl = string.Format("http://127.0.0.1:{0}/Services/UploadServices/WMUploadService.svc", port);
+            Environment.SetEnvironmentVariable("MARATHON_TWITTER_URL", string.Format("http://127.0.0.1:{0}/", port));
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            Global.Settings.Twitter = TwitterSettings.Default;
+        }
+
+        private void Authorize()
+        {
+            var handshake = new TwitterHandshakeService();
+            string url = null;
+            handshake.ShowBrowserAuthentication += (s, e) => url = e.Content;
+            handshake.Complete += (s, e) =>
+                {
+                    Global.Settings.Twitter.AccessToken = e.Content.AccessToken;
+                    Global.Settings.Twitter.AccessSecret = e.Content.AccessSecret;
+                };
+            handshake.RequestApplicationToken();
+            var page = new WebClient().DownloadString(url);
+            var pin = Regex.Match(page, "<h1 id=\"pin\">(\\d+)</h1>").Groups[1].Value;
+
+            Assert.False(handshake.ProcessAuthResponse("1"));
+            Assert.True(handshake.ProcessAuthResponse(pin));
+        }
+
+        [Fact]
+        public void UploadFormSendsTheSprintAndTweetsIt()
+        {
+            Authorize();
+            Global.Settings.Twitter.TweetOnUpload = true;
+            Global.Settings.Twitter.Template = "Ran [Distance] on [Track] [Url]";
+            Global.Settings.Username = "runner@example.org";
+            Global.Settings.Password = "c2F2ZWQgaGFzaA==";
+            var sprint = SprintData.Straight(4, 100, 30);
+            sprint.TravelMethod = 2;
+
+            string[] messages = null;
+            using (var form = new UploadForm(sprint, _track, "GPS receiver", new CalibrationService()))
+            {
+                form.Load += (s, e) =>
+                    {
+                        Ui.Control<TextBox>(form, "txtNewTrack").Text = "Park";
+                        Ui.Click(form, MenuResources.Upload);
+                    };
+                messages = Ui.WithDialogs(() => Assert.Equal(DialogResult.Yes, form.ShowDialog()), Ui.AnswerBoxes(DialogResult.OK));
+            }
+
+            Assert.Contains(messages, m => m.Contains(MiscFormResources.UploadSuccess));
+            var stored = _server.Sprints.Single();
+            Assert.Equal(sprint.Id, stored.Sprint.Id);
+            Assert.Equal(4, stored.Sprint.NumberOfNodes);
+            Assert.Equal("runner@example.org", stored.User);
+            var tweet = _server.Tweets.Single();
+            Assert.Equal("Ran 300 m on Park " + string.Format("http://127.0.0.1:{0}/s/1", _server.Port), tweet.Status);
+            Assert.StartsWith("59.0026", tweet.Latitude);
+        }
+
+        [Fact]
+        public void RefusedUploadsBecomeServiceExceptions()
+        {
+            var sprint = SprintData.Straight(2, 100, 30);
+            var manager = new UploadServiceManager();
+
+            var login = Assert.Throws<ServiceException>(() => manager.UploadSprint("", "", _track, 2, "", sprint.ToCompressedBytes(), 1, "GPS", false, sprint, false));
+            Assert.Equal(string.Format(MiscFormResources.UploadFailed_LoginFailure, MiscFormResources.Url), login.Message);
+
+            var invalid = Assert.Throws<ServiceException>(() => manager.UploadSprint("a", "b", _track, 2, "", new byte[] { 1, 2, 3 }, 1, "GPS", false, sprint, false));
+            Assert.Equal(MiscFormResources.UploadFailed_InvalidSprint, invalid.Message);
+
+            Global.Settings.Twitter.AccessToken = "unknown";
+            var tweet = Assert.Throws<ServiceException>(() => manager.UploadSprint("a", "b", _track, 2, "", sprint.ToCompressedBytes(), 1, "GPS", false, sprint, true));
+            Assert.Equal(MiscFormResources.UploadTweetFailedAuth, tweet.Message);
+            Assert.Empty(_server.Tweets);
+        }
+
+        [Fact]
+        public void TweetsAreTrimmedToTheirLengthAroundTheUrl()
+        {
+            var text = new string('a', 150);
+            Assert.Equal(new string('a', 137) + "...", TwitterFormatService.TrimMessageNoUrl(text, 140));
+            Assert.Equal(text.Substring(0, 116) + "... [Url]", TwitterFormatService.TrimMessage(text + " [Url]", 140, 20));
+            Assert.Equal("short [Url]", TwitterFormatService.TrimMessage("short [Url]", 140, 20));
+        }
+    }
+}
