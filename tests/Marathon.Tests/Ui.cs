@@ -58,7 +58,9 @@ namespace Marathon.Tests
                     opened.Add(top);
                     if (IsMessageBox(top))
                         seen.Add(string.Join(" ", top.Controls.Cast<Control>().Select(c => c.Text).Concat(new[] { MessageText(top) })));
-                    answer(top);
+                    // Answered outside the timer's tick, so that a message box the answer opens gets
+                    // its own answer.
+                    top.BeginInvoke((Action)(() => answer(top)));
                 };
             timer.Start();
             try
@@ -125,9 +127,12 @@ namespace Marathon.Tests
             return null;
         }
 
-        public static T Control<T>(Form form, string name) where T : Control
+        /// <summary>
+        /// A form's control or other field, by the field's name.
+        /// </summary>
+        public static T Field<T>(object form, string name)
         {
-            return (T)form.Controls.Find(name, true).Single();
+            return (T)form.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
         }
 
         public static string TempFile(string contents)

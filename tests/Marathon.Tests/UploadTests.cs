@@ -72,7 +72,7 @@ namespace Marathon.Tests
             {
                 form.Load += (s, e) =>
                     {
-                        Ui.Control<TextBox>(form, "txtNewTrack").Text = "Park";
+                        Ui.Field<TextBox>(form, "txtNewTrack").Text = "Park";
                         Ui.Click(form, MenuResources.Upload);
                     };
                 messages = Ui.WithDialogs(() => Assert.Equal(DialogResult.Yes, form.ShowDialog()), Ui.AnswerBoxes(DialogResult.OK));

@@ -26,7 +26,8 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
             SetLocalization();
 
             // Must run before PopulateSkins, which lists skins for this size.
-            _skinSize = SkinService.GetBestFittingSkinSize(Size);
+            // The skins are those of the screen, which a form fills on the phone.
+            _skinSize = SkinService.GetBestFittingSkinSize(Screen.PrimaryScreen.WorkingArea.Size);
 
             PopulateSkins();
 
