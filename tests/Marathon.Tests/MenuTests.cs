@@ -70,10 +70,11 @@ namespace Marathon.Tests
 
             var refused = Use(_main, MenuResources.Save, form =>
                 {
+                    Ui.Field<CheckBox>(form, "chkNewTrack").Checked = true;
                     Ui.Click(form, MenuResources.Save);
                     Ui.Answer(form, DialogResult.Cancel);
                 });
-            Assert.Contains(refused, m => m.Contains(MiscFormResources.TrackNameRequired) || m.Contains(MiscFormResources.TrackRequired));
+            Assert.Contains(refused, m => m.Contains(MiscFormResources.TrackNameRequired));
             Assert.False(sprint.Saved);
 
             Use(_main, MenuResources.Save, form =>

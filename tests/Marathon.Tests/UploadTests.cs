@@ -75,7 +75,9 @@ namespace Marathon.Tests
                         Ui.Field<TextBox>(form, "txtNewTrack").Text = "Park";
                         Ui.Click(form, MenuResources.Upload);
                     };
-                messages = Ui.WithDialogs(() => Assert.Equal(DialogResult.Yes, form.ShowDialog()), Ui.AnswerBoxes(DialogResult.OK));
+                var result = DialogResult.None;
+                messages = Ui.WithDialogs(() => result = form.ShowDialog(), Ui.AnswerBoxes(DialogResult.OK));
+                Assert.True(result == DialogResult.Yes, string.Join(" / ", messages));
             }
 
             Assert.Contains(messages, m => m.Contains(MiscFormResources.UploadSuccess));

@@ -235,7 +235,14 @@ namespace Marathon.Mobile.Presentation.UserInterface
                     }
                     finally
                     {
-                        Invoke(new InvokeGuiEndUploadDelegate(GuiEndUpload));
+                        // After a successful upload the form is already closed, and its handle gone.
+                        try
+                        {
+                            Invoke(new InvokeGuiEndUploadDelegate(GuiEndUpload));
+                        }
+                        catch (InvalidOperationException)
+                        {
+                        }
                         lock (this) _uploadThread = null;
                     }
                 }
