@@ -72,6 +72,7 @@ namespace Marathon.Tests
             {
                 form.Load += (s, e) =>
                     {
+                        Ui.Field<CheckBox>(form, "chkNewTrack").Checked = true;
                         Ui.Field<TextBox>(form, "txtNewTrack").Text = "Park";
                         Ui.Click(form, MenuResources.Upload);
                     };
