@@ -247,7 +247,11 @@ namespace Marathon.Mobile.Repository
             try
             {
                 // Any load failure yields null.
-                return new Bitmap(MapSkinPath(size, skinName) + "\\" + imageName);
+                // Read through a file stream, which takes the backslash paths; the copy lets the
+                // stream close.
+                using (var stream = File.OpenRead(MapSkinPath(size, skinName) + "\\" + imageName))
+                using (var loaded = new Bitmap(stream))
+                    return new Bitmap(loaded);
             }
             catch (Exception)
             {

@@ -148,7 +148,11 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
                 if (_image != null)
                     _image.Dispose();
                     
-                _image = new Bitmap(backgroundPath);                
+                // Read through a file stream, which takes the program's backslash paths; the copy
+                // lets the stream close.
+                using (var stream = System.IO.File.OpenRead(backgroundPath))
+                using (var loaded = new Bitmap(stream))
+                    _image = new Bitmap(loaded);
             }
             catch (Exception exc)
             {
