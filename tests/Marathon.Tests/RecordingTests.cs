@@ -81,5 +81,47 @@ namespace Marathon.Tests
                 Environment.SetEnvironmentVariable("MARATHON_GSENSOR", null);
             }
         }
+    
+        [Fact]
+        public void AnUnfinishedSprintIsOfferedBackAtTheNextStart()
+        {
+            MainForm restarted = null;
+            using (var form = OpenMainForm(Fixes(8)))
+            {
+                Ui.PumpUntil(() => form.GpsService.GetPosition(true) != null);
+                form.Start();
+                Ui.PumpUntil(() => form.Sprint.NumberOfNodes >= 3);
+                var recorded = form.Sprint;
+                form.ExitApp();
+
+                // A new start of the program, after the first ended without saving.
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+                typeof(SprintPersistanceService).GetMethod("CloseStream", flags).Invoke(SprintPersistanceService.Get(), null);
+                typeof(SprintPersistanceService).GetField("_instance", flags).SetValue(null, null);
+                var asked = Ui.WithDialogs(() => restarted = new MainForm(), Ui.AnswerBoxes(DialogResult.Yes));
+                restarted.Show();
+
+                Assert.Contains(asked, m => m.Contains(MainResources.ApplicationForgotRunning));
+                Assert.Equal(SprintState.Paused, restarted.Sprint.State);
+                Assert.Equal(recorded.Id, restarted.Sprint.Id);
+                Assert.Equal(recorded.NumberOfNodes, restarted.Sprint.NumberOfNodes);
+                Assert.Equal(recorded.Distance, restarted.Sprint.Distance, 0.5);
+                restarted.ExitApp();
+            }
+        }
+
+        [Fact]
+        public void DelayedStartCountsDownBeforeRecording()
+        {
+            using (var form = OpenMainForm(Fixes(12)))
+            {
+                var clicked = DateTime.Now;
+                Ui.Click(form, MenuResources.DelayedStart);
+                Assert.Equal(SprintState.Stopped, form.Sprint.State);
+                Ui.PumpUntil(() => form.Sprint.State == SprintState.Started);
+                Assert.True(DateTime.Now - clicked > TimeSpan.FromSeconds(4));
+                form.ExitApp();
+            }
+        }
     }
 }

@@ -71,16 +71,15 @@ namespace Marathon.Mobile.Presentation.UserInterface
             _sensorService.AnnouncementTrigger += _announcements.PlayAll;
             _redrawTimer.Tick += (s, e) => RedrawValues();
 
-            NewSprint();
+            if (!RestoreUnfinishedSprint())
+                NewSprint();
             Track = _repository.GetTracks().FirstOrDefault(x => x.Id == Global.Settings.LastUsedTrack);
             BuildMenu();
             ReloadSkin();
-            RestoreUnfinishedSprint();
 
             _notificationService.Start();
             if (SensorService.AnySensorIsActive())
                 _sensorService.Start();
-            GpsService.Open();
             Trial.Execute(this);
         }
 
@@ -219,26 +218,23 @@ namespace Marathon.Mobile.Presentation.UserInterface
             base.OnKeyDown(e);
         }
 
-        private void RestoreUnfinishedSprint()
+        /// <summary>
+        /// Offers the sprint that State.tmp holds back, when the program ended while recording.
+        /// </summary>
+        private bool RestoreUnfinishedSprint()
         {
             var restored = new Sprint();
             SprintPersistanceService.Get().LoadInto(restored);
-            if (restored.NumberOfNodes == 0)
-            {
-                SprintPersistanceService.Get().Clear();
-                return;
-            }
-            if (MessageBox.Show(MainResources.ApplicationForgotRunning, MainResources.MessageBoxConfirmTitle,
+            if (restored.NumberOfNodes == 0 ||
+                MessageBox.Show(MainResources.ApplicationForgotRunning, MainResources.MessageBoxConfirmTitle,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) != DialogResult.Yes)
-            {
-                SprintPersistanceService.Get().Clear();
-                return;
-            }
-            SetSprint(Sprint.GetPartialSprint(restored.First, restored.Last));
-            Sprint.CalibrationModifier = _calibrationService.GetCurrentSettingValue();
-            Sprint.State = SprintState.Paused;
-            UpdateCommands();
-            RedrawAll();
+                return false;
+
+            var sprint = Sprint.GetPartialSprint(restored.First, restored.Last);
+            sprint.CalibrationModifier = _calibrationService.GetCurrentSettingValue();
+            sprint.State = SprintState.Paused;
+            SetSprint(sprint);
+            return true;
         }
 
         #endregion
@@ -745,6 +741,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // An expired trial ends the program before it is shown.
             if (_exiting)
                 Close();
+            else
+                GpsService.Open(); // Its events come through the form's handle, which now exists.
         }
 
         protected override void OnClosed(EventArgs e)
