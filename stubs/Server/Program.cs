@@ -247,6 +247,7 @@ namespace Marathon.StandInServer
             var token = NewSecret();
             _requestTokens[token] = NewSecret();
             _pins[token] = new Random().Next(1000000, 9999999).ToString();
+            Console.WriteLine("Sign-in page: http://127.0.0.1:{0}/oauth/authorize?oauth_token={1} (PIN {2})", Port, token, _pins[token]);
             Reply(context, 200, "text/plain", "oauth_token=" + token + "&oauth_token_secret=" + _requestTokens[token] + "&oauth_callback_confirmed=true");
         }
 
