@@ -36,6 +36,7 @@ namespace Marathon.Tests
         {
             using (var form = OpenMainForm(Fixes(8)))
             {
+                Assert.Equal(MenuResources.NoSignal, form.Menu.MenuItems[0].Text);
                 Ui.PumpUntil(() => form.GpsService.GetPosition(true) != null);
                 form.Start();
                 Assert.Equal(SprintState.Started, form.Sprint.State);

@@ -33,10 +33,14 @@ namespace Marathon.Tests
         }
 
         [Fact]
-        public void AnnouncementsKeepWhatTheFormSets()
+        public void AnnouncementsKeepWhatTheFormSetsAndTestTheVoice()
         {
+            var sound = "/tmp/marathon-sound.raw";
+            var before = File.Exists(sound) ? File.GetLastWriteTimeUtc(sound) : DateTime.MinValue;
             Use(_main, MenuResources.Announcements, form =>
                 {
+                    Ui.Field<Button>(form, "btnTest").PerformClick();
+                    Ui.PumpUntil(() => File.Exists(sound) && File.GetLastWriteTimeUtc(sound) > before);
                     var speed = Ui.Field<Marathon.Mobile.Presentation.UserControls.AnnouncementControl>(form, "announceSpeed");
                     speed.Selected = true;
                     Assert.Equal("Anna", Convert.ToString(Ui.Field<ComboBox>(form, "cbxVoice").SelectedItem));

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Marathon.Mobile.Model;
+using Marathon.Mobile.ManagedGpsApi.HardwareDevice;
 using Marathon.Mobile.Model.Enums;
 using Marathon.Mobile.Presentation.UserInterface.Skinning;
 using Marathon.Mobile.Repository;
@@ -50,6 +51,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
         private Graphics _bufferGraphics;
         private RenderService _renderService;
         private bool _resumed;
+        private bool _validSignal;
         private bool _exiting;
 
         public MainForm()
@@ -57,11 +59,16 @@ namespace Marathon.Mobile.Presentation.UserInterface
             Global.SetCurrentCulture(Global.Settings.Language);
             Trial.SetLanguage(Global.CurrentCulture);
 
+            Text = Global.AppName;
             ClientSize = new Size(480, 536);
             Menu = _menu;
             _menu.MenuItems.Add(_miStart);
             _menu.MenuItems.Add(_miMenu);
-            _miStart.Click += (s, e) => StartPauseResume();
+            _miStart.Click += (s, e) =>
+                {
+                    if (_validSignal || Sprint.State != SprintState.Stopped)
+                        StartPauseResume();
+                };
             KeyPreview = true;
 
             GpsService = new GpsService(this);
@@ -194,7 +201,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         private void GpsService_GpsValidStatusChangeEvent(object sender, GpsValidStatusChange e)
         {
-            Text = e.Valid ? Global.AppName : MainResources.NoSignal;
+            _validSignal = e.Valid;
+            UpdateCommands();
             if (e.Valid && e.FirstFix)
                 AnnouncementServiceManager.PlayWindowsSound(Global.Settings.Announcements.GpsFixSound);
             if (_renderService != null)
@@ -531,11 +539,17 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         #region Menu
 
+        /// <summary>
+        /// The left soft key: Start once there is a valid fix, else why there is none.
+        /// </summary>
         private void UpdateCommands()
         {
+            var state = GpsService.GetDeviceState();
             _miStart.Text = Sprint.State == SprintState.Started ? MenuResources.Pause
                           : Sprint.State == SprintState.Paused ? MenuResources.Resume
-                          : MenuResources.Start;
+                          : _validSignal ? MenuResources.Start
+                          : state == null || state.DeviceState == GpsServiceState.Unknown ? MenuResources.NoDevice
+                          : MenuResources.NoSignal;
         }
 
         private static MenuItem Item(string text, EventHandler click)
@@ -742,7 +756,10 @@ namespace Marathon.Mobile.Presentation.UserInterface
             if (_exiting)
                 Close();
             else
+            {
                 GpsService.Open(); // Its events come through the form's handle, which now exists.
+                UpdateCommands();
+            }
         }
 
         protected override void OnClosed(EventArgs e)
