@@ -202,12 +202,21 @@ namespace Marathon.Tests
                         Assert.Contains(name, Ui.Field<ListBox>(form, "lbxSkins").Items.Cast<string>());
                         Ui.Answer(form, DialogResult.OK);
                     }
+                    else if (form is Marathon.Mobile.Presentation.UserInterface.Skinning.SkinItemEditor)
+                    {
+                        Ui.Field<NumericUpDown>(form, "_numWidth").Value = 123;
+                        Ui.Click(form, MenuResources.Ok);
+                    }
                     else
+                    {
+                        form.Controls.OfType<Button>().First(b => b.Tag is SkinItem).PerformClick();
                         Ui.Click(form, MenuResources.Save);
+                    }
                 });
 
             Assert.True(File.Exists(Path.Combine(skins, name, "Definition.xml")));
             Assert.True(File.Exists(Path.Combine(skins, name, "Background.png")));
+            Assert.Equal(123, new XmlRepository().GetSkin(name, new System.Drawing.Size(480, 536)).SkinItems[0].Width);
             Ui.Click(_main, name);
             Assert.Equal(name, Global.Settings.Skin);
             Ui.Click(_main, "Default");

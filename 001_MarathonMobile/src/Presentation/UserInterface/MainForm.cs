@@ -140,21 +140,13 @@ namespace Marathon.Mobile.Presentation.UserInterface
                 NewSprint();
 
             SprintPersistanceService.Get().Save(Sprint);
-            Sprint.State = SprintState.Started;
-            GpsService.RecordData = true;
-            _announcements.StartServices(Sprint, Track);
-            _redrawTimer.Start();
-            UpdateCommands();
+            SetState(SprintState.Started);
         }
 
         public void Pause()
         {
-            if (Sprint.State != SprintState.Started) return;
-            Sprint.State = SprintState.Paused;
-            GpsService.RecordData = false;
-            _announcements.StopServices();
-            _redrawTimer.Stop();
-            UpdateCommands();
+            if (Sprint.State == SprintState.Started)
+                SetState(SprintState.Paused);
         }
 
         public void Resume()
@@ -162,22 +154,30 @@ namespace Marathon.Mobile.Presentation.UserInterface
             if (Sprint.State != SprintState.Paused) return;
             // The first node after a pause is ignored, so the paused time and distance don't count.
             _resumed = true;
-            Sprint.State = SprintState.Started;
-            GpsService.RecordData = true;
-            _announcements.StartServices(Sprint, Track);
-            _redrawTimer.Start();
-            UpdateCommands();
+            SetState(SprintState.Started);
         }
 
         public void Stop()
         {
             if (Sprint.State == SprintState.Stopped) return;
-            Sprint.State = SprintState.Stopped;
-            GpsService.RecordData = false;
-            _announcements.StopServices();
-            _redrawTimer.Stop();
-            UpdateCommands();
+            SetState(SprintState.Stopped);
             RedrawAll();
+        }
+
+        /// <summary>
+        /// The GPS records, the announcements speak and the values are redrawn only while started.
+        /// </summary>
+        private void SetState(SprintState state)
+        {
+            Sprint.State = state;
+            var started = state == SprintState.Started;
+            GpsService.RecordData = started;
+            _redrawTimer.Enabled = started;
+            if (started)
+                _announcements.StartServices(Sprint, Track);
+            else
+                _announcements.StopServices();
+            UpdateCommands();
         }
 
         public void DelayedStart()

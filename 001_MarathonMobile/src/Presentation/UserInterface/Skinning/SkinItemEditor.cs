@@ -11,9 +11,8 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
     /// Edits one skin item: what it shows, its text color, size and alignment, its position and
     /// size; returns Yes with the edited Item.
     /// </summary>
-    public class SkinItemEditor : Form
+    public class SkinItemEditor : SkinEditorDialog
     {
-        private readonly MainMenu _menu = new MainMenu();
         private readonly ComboBox _cbxType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly TextBox _txtColor = new TextBox();
         private readonly ComboBox _cbxTextSize = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
@@ -22,16 +21,9 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
         private readonly NumericUpDown _numY = new NumericUpDown { Maximum = 2000 };
         private readonly NumericUpDown _numWidth = new NumericUpDown { Maximum = 2000 };
         private readonly NumericUpDown _numHeight = new NumericUpDown { Maximum = 2000 };
-        private int _top = 8;
 
         public SkinItemEditor(SkinItem item)
         {
-            ClientSize = new System.Drawing.Size(480, 536);
-            Text = MiscFormResources.SkinEditorTitle;
-            Menu = _menu;
-            _menu.MenuItems.Add(new MenuItem(MenuResources.Ok, (s, e) => Finish(DialogResult.Yes)));
-            _menu.MenuItems.Add(new MenuItem(MenuResources.Cancel, (s, e) => Finish(DialogResult.Cancel)));
-
             _cbxType.Items.AddRange(Enum.GetValues(typeof(ItemType)).Cast<object>().ToArray());
             _cbxType.SelectedItem = item.Type;
             _txtColor.Text = item.TextColor;
@@ -70,20 +62,6 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
                         Height = (int)_numHeight.Value
                     };
             }
-        }
-
-        private void AddRow(string label, Control control)
-        {
-            Controls.Add(new Label { Text = label, Left = 8, Top = _top, Width = 200 });
-            control.SetBounds(216, _top, 256, 32);
-            Controls.Add(control);
-            _top += 44;
-        }
-
-        private void Finish(DialogResult result)
-        {
-            DialogResult = result;
-            Close();
         }
     }
 }

@@ -9,9 +9,8 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
     /// Edits a skin's background image, font, text sizes and theme color; returns Yes with the
     /// new Settings and BackgroundImagePath.
     /// </summary>
-    public class SkinSettings : Form
+    public class SkinSettings : SkinEditorDialog
     {
-        private readonly MainMenu _menu = new MainMenu();
         private readonly TextBox _txtBackgroundImage = new TextBox();
         private readonly Button _btnBrowse = new Button();
         private readonly TextBox _txtFont = new TextBox();
@@ -19,16 +18,9 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
         private readonly NumericUpDown _numMedium = new NumericUpDown { Minimum = 1, Maximum = 200 };
         private readonly NumericUpDown _numLarge = new NumericUpDown { Minimum = 1, Maximum = 200 };
         private readonly CheckBox _cbxUseThemeColor = new CheckBox();
-        private int _top = 8;
 
         public SkinSettings(SkinReference skin, string backgroundImagePath)
         {
-            ClientSize = new System.Drawing.Size(480, 536);
-            Text = MiscFormResources.SkinEditorTitle;
-            Menu = _menu;
-            _menu.MenuItems.Add(new MenuItem(MenuResources.Ok, (s, e) => Finish(DialogResult.Yes)));
-            _menu.MenuItems.Add(new MenuItem(MenuResources.Cancel, (s, e) => Finish(DialogResult.Cancel)));
-
             _txtBackgroundImage.Text = backgroundImagePath;
             _btnBrowse.Text = MiscFormResources.Browse;
             _btnBrowse.Click += btnBrowse_Click;
@@ -76,20 +68,6 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
                 if (dialog.ShowDialog() == DialogResult.OK)
                     _txtBackgroundImage.Text = dialog.FileName;
             }
-        }
-
-        private void AddRow(string label, Control control)
-        {
-            Controls.Add(new Label { Text = label, Left = 8, Top = _top, Width = 200 });
-            control.SetBounds(216, _top, 256, 32);
-            Controls.Add(control);
-            _top += 44;
-        }
-
-        private void Finish(DialogResult result)
-        {
-            DialogResult = result;
-            Close();
         }
     }
 }
