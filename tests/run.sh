@@ -9,8 +9,8 @@ cd "$root/001_MarathonMobile/bin/Debug"
 export XDG_CONFIG_HOME=$(mktemp -d) MONO_IOMAP=all
 export ALSA_CONFIG_PATH=/usr/share/alsa/alsa.conf:$root/stubs/alsa.conf
 set +e
-xvfb-run -a -s "-screen 0 800x700x24" mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-  Marathon.Tests.dll -noshadow -parallel none "$@" | tee /tmp/marathon-tests.log
+timeout 2400 xvfb-run -a -s "-screen 0 800x700x24" mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+  Marathon.Tests.dll -noshadow -noappdomain -parallel none "$@" | tee /tmp/marathon-tests.log
 status=${PIPESTATUS[0]}
 set -e
 summary=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" /tmp/marathon-tests.log | tail -1)

@@ -39,10 +39,10 @@ namespace Marathon.Tests
         /// Runs show, which opens a modal form; answer gets each form that opens above the forms
         /// open before, until show returns. The texts of the message boxes seen are returned.
         /// </summary>
-        public static string[] WithDialogs(Action show, Action<Form> answer)
+        public static string[] WithDialogs(Action show, Action<Form> answer, System.Collections.Generic.List<string> seen = null)
         {
             var before = Application.OpenForms.Cast<Form>().ToList();
-            var seen = new System.Collections.Generic.List<string>();
+            seen = seen ?? new System.Collections.Generic.List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             var watch = Stopwatch.StartNew();
             var opened = new System.Collections.Generic.List<Form>();

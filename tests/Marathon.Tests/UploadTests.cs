@@ -117,5 +117,38 @@ namespace Marathon.Tests
             Assert.Equal(text.Substring(0, 116) + "... [Url]", TwitterFormatService.TrimMessage(text + " [Url]", 140, 20));
             Assert.Equal("short [Url]", TwitterFormatService.TrimMessage("short [Url]", 140, 20));
         }
+    
+        [Fact]
+        public void TwitterFormPreviewsTheTweetAndAuthorizesWithTheServersPin()
+        {
+            string preview = null;
+            var result = DialogResult.None;
+            var messages = new System.Collections.Generic.List<string>();
+            using (var form = new TwitterForm(SprintData.Straight(4, 100, 30), 2, "Park", "windy"))
+            {
+                Ui.WithDialogs(() => result = form.ShowDialog(), dialog =>
+                    {
+                        if (Ui.IsMessageBox(dialog))
+                        {
+                            Ui.Answer(dialog, DialogResult.OK);
+                            return;
+                        }
+                        Ui.Field<TextBox>(dialog, "txtTemplate").Text = "[Distance] on [Track]: [Notes]";
+                        preview = Ui.Field<TextBox>(dialog, "txtResult").Text;
+                        // No browser opens the sign-in page here, so its address is shown.
+                        Ui.Field<Button>(dialog, "btnGetAuthCode").PerformClick();
+                        Ui.PumpUntil(() => messages.Count > 0);
+                        var url = Regex.Match(messages[0], "http://\\S+").Value;
+                        var page = new WebClient().DownloadString(url);
+                        Ui.Field<TextBox>(dialog, "txtPinCode").Text = Regex.Match(page, "<h1 id=\"pin\">(\\d+)</h1>").Groups[1].Value;
+                        Ui.Click(dialog, MenuResources.Save);
+                    }, messages);
+            }
+
+            Assert.Equal("300 m on Park: windy", preview);
+            Assert.Equal(DialogResult.Yes, result);
+            Assert.Equal("runner", Global.Settings.Twitter.ScreenName);
+            Assert.False(Global.Settings.Twitter.ContainsEmptyPassword);
+        }
     }
 }

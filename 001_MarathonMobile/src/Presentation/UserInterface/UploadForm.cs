@@ -217,12 +217,14 @@ namespace Marathon.Mobile.Presentation.UserInterface
             _uploadThread = new Thread(
                 () =>
                 {                    
+                    var uploaded = false;
                     try
                     {                       
                         var uploader = new UploadServiceManager();
                         uploader.UploadSprint(username, password, track, travelMethod, notes, _compressedSprint, calibrationModifier, _gpsDeviceName, increasedPrivacy, _sprint, tweet);
                         _sprint.CalibrationModifier = calibrationModifier;
                         Invoke(new InvokePostUploadSuccessedDelegate(PostUploadSuccess), password);
+                        uploaded = true;
                     }
                     catch (ServiceException ex)
                     {
@@ -235,14 +237,9 @@ namespace Marathon.Mobile.Presentation.UserInterface
                     }
                     finally
                     {
-                        // After a successful upload the form is already closed, and its handle gone.
-                        try
-                        {
+                        // After a successful upload the form is already closed.
+                        if (!uploaded)
                             Invoke(new InvokeGuiEndUploadDelegate(GuiEndUpload));
-                        }
-                        catch (InvalidOperationException)
-                        {
-                        }
                         lock (this) _uploadThread = null;
                     }
                 }

@@ -33,9 +33,17 @@ namespace Marathon.Mobile.Services.UploadService
 
             _requestToken = values["oauth_token"];
             _requestSecret = values["oauth_token_secret"];
-            var client = new RestClient { Authority = Authority, Path = "/oauth/authorize?oauth_token=" + Uri.EscapeDataString(_requestToken) };
-            if (ShowBrowserAuthentication != null)
-                ShowBrowserAuthentication(this, new GenericEventArgs<string>(client.Url.AbsoluteUri));
+            var url = new RestClient { Authority = Authority, Path = "/oauth/authorize?oauth_token=" + Uri.EscapeDataString(_requestToken) }.Url.AbsoluteUri;
+            try
+            {
+                if (ShowBrowserAuthentication != null)
+                    ShowBrowserAuthentication(this, new GenericEventArgs<string>(url));
+            }
+            catch (Exception e)
+            {
+                // Where no browser opens the page, its address is shown instead.
+                OnError(e.Message + ": " + url);
+            }
         }
 
         public bool ProcessAuthResponse(string pin)
