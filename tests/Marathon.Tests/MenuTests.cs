@@ -47,17 +47,18 @@ namespace Marathon.Tests
                 });
         }
 
-        public Track SaveToTrack(Sprint sprint, string trackName, int method, string note = "")
+        public static Track SaveToTrack(Sprint sprint, string trackName, int method, string note = "")
         {
-            var track = _repository.GetTracks().FirstOrDefault(t => t.Name == trackName) ?? new Track { Id = Guid.NewGuid(), Name = trackName };
+            var repository = new XmlRepository();
+            var track = repository.GetTracks().FirstOrDefault(t => t.Name == trackName) ?? new Track { Id = Guid.NewGuid(), Name = trackName };
             sprint.Saved = true;
-            _repository.SaveSprint(sprint);
+            repository.SaveSprint(sprint);
             track.Sprints.Add(new SprintReference
                 {
                     Id = sprint.Id, Note = note, Start = sprint.First.Time, Finnish = sprint.Last.Time,
                     RawDistance = sprint.RawDistance, TravelMethod = method
                 });
-            _repository.UpdateTrack(track);
+            repository.UpdateTrack(track);
             return track;
         }
 

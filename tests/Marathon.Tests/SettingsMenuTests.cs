@@ -80,7 +80,7 @@ namespace Marathon.Tests
         public void CalibrationChangesTheTracksAndTheSprintsDistance()
         {
             var sprint = SprintData.Straight(5, 100, 30);
-            var track = new MenuTests().SaveToTrack(sprint, "Calibrated " + Guid.NewGuid(), 2);
+            var track = SaveToTrack(sprint, "Calibrated " + Guid.NewGuid(), 2);
             Seed(_main, sprint);
             typeof(MainForm).GetProperty("Track").SetValue(_main, track);
 

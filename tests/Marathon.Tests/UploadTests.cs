@@ -57,7 +57,7 @@ namespace Marathon.Tests
         }
 
         [Fact]
-        public void UploadFormSendsTheSprintAndTweetsIt()
+        public void UploadSendsTheSprintTweetsItAndDeletesTheLocalCopy()
         {
             Authorize();
             Global.Settings.Twitter.TweetOnUpload = true;
@@ -66,21 +66,22 @@ namespace Marathon.Tests
             Global.Settings.Password = "c2F2ZWQgaGFzaA==";
             var sprint = SprintData.Straight(4, 100, 30);
             sprint.TravelMethod = 2;
+            MenuTests.SaveToTrack(sprint, "Park", 2);
 
-            string[] messages = null;
-            using (var form = new UploadForm(sprint, _track, "GPS receiver", new CalibrationService()))
+            string[] messages;
+            using (var main = RecordingTests.OpenMainForm(string.Empty))
             {
-                form.Load += (s, e) =>
+                MenuTests.Seed(main, sprint);
+                messages = MenuTests.Use(main, MenuResources.Upload, form =>
                     {
-                        Ui.Field<CheckBox>(form, "chkNewTrack").Checked = true;
-                        Ui.Field<TextBox>(form, "txtNewTrack").Text = "Park";
+                        Ui.Field<CheckBox>(form, "cbxDeleteLocal").Checked = true;
                         Ui.Click(form, MenuResources.Upload);
-                    };
-                var result = DialogResult.None;
-                messages = Ui.WithDialogs(() => result = form.ShowDialog(), Ui.AnswerBoxes(DialogResult.OK));
-                Assert.True(result == DialogResult.Yes, string.Join(" / ", messages));
+                    }, DialogResult.Yes);
+                Assert.Equal(0, main.Sprint.NumberOfNodes);
+                main.ExitApp();
             }
 
+            Assert.Contains(messages, m => m.Contains(MainResources.DataConnectionMessage));
             Assert.Contains(messages, m => m.Contains(MiscFormResources.UploadSuccess));
             var stored = _server.Sprints.Single();
             Assert.Equal(sprint.Id, stored.Sprint.Id);
@@ -89,6 +90,7 @@ namespace Marathon.Tests
             var tweet = _server.Tweets.Single();
             Assert.Equal("Ran 300 m on Park " + string.Format("http://127.0.0.1:{0}/s/1", _server.Port), tweet.Status);
             Assert.StartsWith("59.0026", tweet.Latitude);
+            Assert.False(System.IO.File.Exists(new Marathon.Mobile.Repository.XmlRepository().MapSettingsPath("Sprint_" + sprint.Id + ".xml.gz")));
         }
 
         [Fact]
