@@ -11,8 +11,8 @@ namespace Marathon.Mobile.ManagedGpsApi
     /// </summary>
     public abstract class GpsDeviceBase : IGpsDevice
     {
-        private Thread _thread;
         private volatile bool _opened;
+        private volatile int _openings;
 
         public event EventHandler<DeviceStateChangedEventArgs> DeviceStateChanged;
         public event EventHandler<LocationChangedEventArgs> LocationChanged;
@@ -38,18 +38,19 @@ namespace Marathon.Mobile.ManagedGpsApi
             var positions = ReadPositions();
             RaiseDeviceStateChanged();
             if (positions == null) return;
-            _thread = new Thread(() =>
+            // A replay ends with the opening it belongs to, even when the device opens again.
+            var opening = ++_openings;
+            new Thread(() =>
                 {
                     foreach (var position in positions)
                     {
                         Thread.Sleep(IntervalInMilliseconds);
-                        if (!_opened) return;
+                        if (!_opened || opening != _openings) return;
                         var handler = LocationChanged;
                         if (handler != null)
                             handler(this, new LocationChangedEventArgs(position));
                     }
-                }) { IsBackground = true };
-            _thread.Start();
+                }) { IsBackground = true }.Start();
         }
 
         public void Close()
