@@ -209,6 +209,29 @@ namespace Marathon.Tests
         }
 
         [Fact]
+        public void ExportWritesTheFormatChosenInTheFileDialog()
+        {
+            Seed(_main, SprintData.Straight(3, 100, 60));
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            var files = new[] { "a.kml", "a.gpx", "a.csv" };
+            for (int type = 0; type < files.Length; type++)
+            {
+                var index = type;
+                Use(_main, MenuResources.Export, form =>
+                    {
+                        var boxes = form.Controls.OfType<ComboBox>().ToArray();
+                        boxes.First(b => b.Items.Count == 3).SelectedIndex = index;
+                        boxes.First(b => b.Text == string.Empty).Text = Path.Combine(folder, files[index]);
+                        form.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                    });
+            }
+            Assert.Contains("<coordinates>", File.ReadAllText(Path.Combine(folder, "a.kml")));
+            Assert.Contains("<trkpt", File.ReadAllText(Path.Combine(folder, "a.gpx")));
+            Assert.Equal(4, File.ReadAllLines(Path.Combine(folder, "a.csv")).Length);
+        }
+
+        [Fact]
         public void ViewOnGoogleSaysWhenGoogleMapsIsMissing()
         {
             Seed(_main, SprintData.Straight(2, 100, 60));
