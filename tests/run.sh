@@ -6,10 +6,13 @@ dotnet build "$root/tests/Marathon.Tests/Marathon.Tests.csproj" -nologo -v q
 # The device's \Windows folder with its sounds (stand-in in stubs/Windows).
 [ -e /Windows ] || ln -s "$root/stubs/Windows" /Windows
 cd "$root/001_MarathonMobile/bin/Debug"
-export XDG_CONFIG_HOME=$(mktemp -d) MONO_IOMAP=all
+runner=$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+# Each run is a first start on a new phone: its own settings folder and registry (the trial's).
+export HOME=$(mktemp -d)
+export XDG_CONFIG_HOME=$HOME/.config MONO_IOMAP=all
 export ALSA_CONFIG_PATH=/usr/share/alsa/alsa.conf:$root/stubs/alsa.conf
 set +e
-timeout 2400 xvfb-run -a -s "-screen 0 800x700x24" mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+timeout 2400 xvfb-run -a -s "-screen 0 800x700x24" mono "$runner" \
   Marathon.Tests.dll -noshadow -noappdomain -parallel none "$@" | tee /tmp/marathon-tests.log
 status=${PIPESTATUS[0]}
 set -e
