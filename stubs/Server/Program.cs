@@ -284,7 +284,10 @@ namespace Marathon.StandInServer
         {
             var parameters = Verify(context, _accessTokens);
             if (parameters == null) return;
-            var tweet = new Tweet { Status = parameters["status"], Latitude = parameters["lat"], Longitude = parameters["long"] };
+            string latitude, longitude;
+            parameters.TryGetValue("lat", out latitude);
+            parameters.TryGetValue("long", out longitude);
+            var tweet = new Tweet { Status = parameters["status"], Latitude = latitude, Longitude = longitude };
             Tweets.Add(tweet);
             Console.WriteLine("Tweet: {0} ({1}, {2})", tweet.Status, tweet.Latitude, tweet.Longitude);
             Reply(context, 200, "text/xml", "<status><text>" + SecurityElement(tweet.Status) + "</text></status>");

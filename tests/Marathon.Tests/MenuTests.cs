@@ -168,8 +168,9 @@ namespace Marathon.Tests
         public void TrimCutsTheFirstAndLastNodes()
         {
             var sprint = SprintData.Straight(6, 100, 60);
-            SaveToTrack(sprint, "Trim " + Guid.NewGuid(), 2);
+            var track = SaveToTrack(sprint, "Trim " + Guid.NewGuid(), 2);
             Seed(_main, sprint);
+            typeof(MainForm).GetProperty("Track").SetValue(_main, track);
 
             Use(_main, MenuResources.Trim, form =>
                 {
@@ -181,6 +182,14 @@ namespace Marathon.Tests
             Assert.Equal(4, _main.Sprint.NumberOfNodes);
             Assert.Equal(300, _main.Sprint.Distance, 0.5);
             Assert.Equal(4, _repository.GetSprint(sprint.Id).NumberOfNodes);
+            // File > Open lists it with the trimmed distance.
+            var listed = 0.0;
+            Use(_main, MenuResources.Open, form =>
+                {
+                    listed = ((SprintReference)Ui.Field<ListView>(form, "lvSprint").Items[0].Tag).Distance;
+                    Ui.Answer(form, DialogResult.Cancel);
+                });
+            Assert.Equal(300, listed, 0.5);
         }
 
         [Fact]

@@ -31,6 +31,42 @@ namespace Marathon.Tests
             return form;
         }
 
+        /// <summary>
+        /// A new start of the program after the last one ended without saving: State.tmp is read
+        /// anew, and every question is answered Yes.
+        /// </summary>
+        private static MainForm Restart(out string[] asked)
+        {
+            MainForm form = null;
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+            typeof(SprintPersistanceService).GetMethod("CloseStream", flags).Invoke(SprintPersistanceService.Get(), null);
+            typeof(SprintPersistanceService).GetField("_instance", flags).SetValue(null, null);
+            asked = Ui.WithDialogs(() => form = new MainForm(), Ui.AnswerBoxes(DialogResult.Yes));
+            form.Show();
+            return form;
+        }
+
+        [Fact]
+        public void TheFirstStartStoresTheTrialsInstallDateAndLaterStartsKeepIt()
+        {
+            Func<object> installDate = () => Microsoft.Win32.Registry.CurrentUser
+                .OpenSubKey(@"Software\ZALDANO Software Marathon").GetValue("FD3732CD-0B10-46e8-8FBA-AA1E69144DB6");
+            for (int start = 0; start < 2; start++)
+            {
+                var stored = start == 0 ? null : installDate();
+                using (var form = OpenMainForm(string.Empty))
+                {
+                    Ui.Pump(200);
+                    Assert.True(form.Visible);
+                    form.ExitApp();
+                }
+                var date = new DateTime(Convert.ToInt64(installDate()));
+                Assert.InRange(date, DateTime.Now.AddHours(-1), DateTime.Now);
+                if (stored != null)
+                    Assert.Equal(stored, installDate());
+            }
+        }
+
         [Fact]
         public void StartRecordsTheFixesUntilStopAndTheScreenShowsThem()
         {
@@ -46,14 +82,23 @@ namespace Marathon.Tests
                 var sprint = form.Sprint;
                 Assert.Equal(SprintState.Stopped, sprint.State);
                 Assert.InRange(sprint.Distance, 100, 400);
-                Assert.Equal((sprint.Last.Coordinates.Latitude - sprint.First.Coordinates.Latitude) * SprintData.MetersPerDegree, sprint.Distance, 0.5);
+                Assert.Equal((sprint.Last.Coordinates.Latitude - sprint.First.Coordinates.Latitude) * SprintData.MetersPerDegree * sprint.CalibrationModifier, sprint.Distance, 0.5);
                 Assert.True(sprint.TimeElapsed.TotalSeconds >= sprint.NumberOfNodes - 1);
                 Assert.Equal("Start", form.Menu.MenuItems[0].Text);
 
                 // Something other than the black background is drawn where the distance stands.
                 var item = form.RenderService.Skin.Items[Marathon.Shared.Model.Enums.ItemType.Distance];
                 Assert.Contains(Enumerable.Range(item.X, item.Width), x => form.Screen.GetPixel(x, item.Y + item.Height / 2).R > 128);
-                form.ExitApp();
+                Ui.Click(form, MenuResources.Exit);
+            }
+
+            // A sprint stopped before Exit is not offered back.
+            string[] asked;
+            using (var restarted = Restart(out asked))
+            {
+                Assert.Empty(asked);
+                Assert.Equal(0, restarted.Sprint.NumberOfNodes);
+                restarted.ExitApp();
             }
         }
     
@@ -64,13 +109,20 @@ namespace Marathon.Tests
             var before = File.Exists(sound) ? File.GetLastWriteTimeUtc(sound) : DateTime.MinValue;
             var settings = Marathon.Mobile.Global.Settings;
             settings.Announcements.TimeAndDistanceEnabled = true;
+            var fixSound = settings.Announcements.GpsFixSound;
+            settings.Announcements.GpsFixSound = null; // Only the announcement is heard.
             settings.Sensors = new Marathon.Mobile.Model.SensorsSettings { AnnounceOnShake = true, Axis = Marathon.Mobile.Services.SensorServices.Axis.X, Force = 10, NrOfShakes = 3 };
-            Environment.SetEnvironmentVariable("MARATHON_GSENSOR", Ui.TempFile("0 0 0\n15 0 0\n-15 0 0\n15 0 0\n"));
+            // A shake before Start, which is not announced, and one 2.5 s later, during the sprint.
+            var shake = "15 0 0\n-15 0 0\n15 0 0\n";
+            Environment.SetEnvironmentVariable("MARATHON_GSENSOR", Ui.TempFile(shake + string.Concat(Enumerable.Repeat("0 0 0\n", 22)) + shake));
             try
             {
                 using (var form = OpenMainForm(Fixes(10)))
                 {
+                    Ui.Pump(1000);
                     form.Start();
+                    Ui.Pump(1000);
+                    Assert.False(File.Exists(sound) && File.GetLastWriteTimeUtc(sound) > before);
                     Ui.PumpUntil(() => File.Exists(sound) && File.GetLastWriteTimeUtc(sound) > before);
                     form.ExitApp();
                 }
@@ -79,6 +131,7 @@ namespace Marathon.Tests
             {
                 settings.Sensors = Marathon.Mobile.Model.SensorsSettings.Default;
                 settings.Announcements.TimeAndDistanceEnabled = false;
+                settings.Announcements.GpsFixSound = fixSound;
                 Environment.SetEnvironmentVariable("MARATHON_GSENSOR", null);
             }
         }
@@ -86,7 +139,6 @@ namespace Marathon.Tests
         [Fact]
         public void AnUnfinishedSprintIsOfferedBackAtTheNextStart()
         {
-            MainForm restarted = null;
             using (var form = OpenMainForm(Fixes(8)))
             {
                 Ui.PumpUntil(() => form.GpsService.GetPosition(true) != null);
@@ -95,19 +147,30 @@ namespace Marathon.Tests
                 var recorded = form.Sprint;
                 form.ExitApp();
 
-                // A new start of the program, after the first ended without saving.
-                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-                typeof(SprintPersistanceService).GetMethod("CloseStream", flags).Invoke(SprintPersistanceService.Get(), null);
-                typeof(SprintPersistanceService).GetField("_instance", flags).SetValue(null, null);
-                var asked = Ui.WithDialogs(() => restarted = new MainForm(), Ui.AnswerBoxes(DialogResult.Yes));
-                restarted.Show();
-
+                string[] asked;
+                var restarted = Restart(out asked);
                 Assert.Contains(asked, m => m.Contains(MainResources.ApplicationForgotRunning));
                 Assert.Equal(SprintState.Paused, restarted.Sprint.State);
                 Assert.Equal(recorded.Id, restarted.Sprint.Id);
                 Assert.Equal(recorded.NumberOfNodes, restarted.Sprint.NumberOfNodes);
                 Assert.Equal(recorded.Distance, restarted.Sprint.Distance, 0.5);
+                var first = restarted.Sprint.First.Time;
+                // The map shows the restored track (a line north, in the middle row) at once.
+                var map = restarted.RenderService.Skin.Items[Marathon.Shared.Model.Enums.ItemType.Diagram];
+                Ui.PumpUntil(() => Enumerable.Range(map.X, map.Width).Any(x => restarted.Screen.GetPixel(x, map.Y + map.Height / 2).R > 128), 5);
+
+                // A second crash after Resume keeps what came before the first.
+                restarted.Resume();
+                Ui.PumpUntil(() => restarted.Sprint.NumberOfNodes >= recorded.NumberOfNodes + 2);
                 restarted.ExitApp();
+                var count = restarted.Sprint.NumberOfNodes;
+                using (var again = Restart(out asked))
+                {
+                    Assert.Equal(recorded.Id, again.Sprint.Id);
+                    Assert.Equal(count, again.Sprint.NumberOfNodes);
+                    Assert.Equal(first, again.Sprint.First.Time);
+                    again.ExitApp();
+                }
             }
         }
 

@@ -73,6 +73,7 @@ namespace Marathon.Tests
             Assert.Equal(GoalComparationMode.Generic, Global.Settings.GoalComparation.Mode);
             Assert.Equal(10000, Global.Settings.GoalComparation.GenericDistance);
             Assert.Equal(TimeSpan.FromMinutes(50), Global.Settings.GoalComparation.GenericTime);
+            Assert.Equal(GoalComparationMode.Generic, new XmlRepository().GetSettings().GoalComparation.Mode);
             Global.Settings.GoalComparation = new GoalComparationSettings();
         }
 
@@ -96,6 +97,24 @@ namespace Marathon.Tests
             var saved = new XmlRepository().GetTracks().Single(t => t.Id == track.Id);
             Assert.Equal(1.1, saved.CalibrationSettings.CalibrationValue, 6);
             Assert.Equal(440, saved.Sprints.Single().Distance, 0.5);
+
+            // 90% for this sprint alone: a new sprint takes the track's 110%, and opening this one
+            // again shows its 90%.
+            Use(_main, MenuResources.Calibration, form =>
+                {
+                    Ui.Field<RadioButton>(form, "rbUseCustom").Checked = true;
+                    Ui.Field<TrackBar>(form, "tbModifier").Value = -10;
+                    Ui.Click(form, MenuResources.Ok);
+                });
+            Ui.Click(_main, MenuResources.New);
+            Assert.Equal(1.1, _main.Sprint.CalibrationModifier, 6);
+            Use(_main, MenuResources.Open, form =>
+                {
+                    Ui.Field<ListView>(form, "lvSprint").Items[0].Selected = true;
+                    Ui.Click(form, MenuResources.Ok);
+                });
+            Assert.Equal(sprint.Id, _main.Sprint.Id);
+            Assert.Equal(360, _main.Sprint.Distance, 0.5);
         }
 
         [Fact]

@@ -46,6 +46,7 @@ namespace Marathon.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             var watch = Stopwatch.StartNew();
             var opened = new System.Collections.Generic.List<Form>();
+            Exception failed = null;
             timer.Tick += (s, e) =>
                 {
                     // A dialog that waits too long is closed, so the test fails instead of hanging.
@@ -60,7 +61,19 @@ namespace Marathon.Tests
                         seen.Add(string.Join(" ", top.Controls.Cast<Control>().Select(c => c.Text).Concat(new[] { MessageText(top) })));
                     // Answered outside the timer's tick, so that a message box the answer opens gets
                     // its own answer.
-                    top.BeginInvoke((Action)(() => answer(top)));
+                    // A failed assertion closes the form and fails the test once show returns.
+                    top.BeginInvoke((Action)(() =>
+                        {
+                            try
+                            {
+                                answer(top);
+                            }
+                            catch (Exception ex)
+                            {
+                                failed = failed ?? ex;
+                                Answer(top, DialogResult.Abort);
+                            }
+                        }));
                 };
             timer.Start();
             try
@@ -71,6 +84,8 @@ namespace Marathon.Tests
             {
                 timer.Stop();
             }
+            if (failed != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failed).Throw();
             return seen.ToArray();
         }
 

@@ -61,6 +61,7 @@ namespace Marathon.Tests
         {
             Authorize();
             Global.Settings.Twitter.TweetOnUpload = true;
+            Global.Settings.Twitter.IncludeLocation = true;
             Global.Settings.Twitter.Template = "Ran [Distance] on [Track] [Url]";
             Global.Settings.Username = "runner@example.org";
             Global.Settings.Password = "c2F2ZWQgaGFzaA==";
@@ -90,6 +91,9 @@ namespace Marathon.Tests
             var tweet = _server.Tweets.Single();
             Assert.Equal("Ran 300 m on Park " + string.Format("http://127.0.0.1:{0}/s/1", _server.Port), tweet.Status);
             Assert.StartsWith("59.0026", tweet.Latitude);
+            Global.Settings.Twitter.IncludeLocation = false;
+            new TwitterUploadService(Global.Settings.Twitter).SendTweet("No place", 59, 18);
+            Assert.Null(_server.Tweets[1].Longitude);
             Assert.False(System.IO.File.Exists(new Marathon.Mobile.Repository.XmlRepository().MapSettingsPath("Sprint_" + sprint.Id + ".xml.gz")));
         }
 

@@ -23,7 +23,6 @@ namespace Marathon.Mobile.Model
         /// <summary>
         /// Gets/sets the Mode property determining how the goal will be compared against others
         /// </summary>
-        [XmlIgnore]
         public GoalComparationMode Mode { get; set; }
 
         /// <summary>

@@ -86,6 +86,7 @@ namespace Marathon.Mobile.Presentation.UserControls
             // 
             // ddlWorkoutSound
             // 
+            this.ddlWorkoutSound.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.ddlWorkoutSound.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ddlWorkoutSound.Location = new System.Drawing.Point(299, 0);
             this.ddlWorkoutSound.Name = "ddlWorkoutSound";
@@ -135,6 +136,7 @@ namespace Marathon.Mobile.Presentation.UserControls
             // 
             // ddlRestSound
             // 
+            this.ddlRestSound.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.ddlRestSound.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ddlRestSound.Location = new System.Drawing.Point(299, 0);
             this.ddlRestSound.Name = "ddlRestSound";

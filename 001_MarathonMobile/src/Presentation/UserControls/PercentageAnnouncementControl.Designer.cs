@@ -90,6 +90,7 @@ namespace Marathon.Mobile.Presentation.UserControls
 			// 
 			// ddlPlayHalfWay
 			// 
+			this.ddlPlayHalfWay.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.ddlPlayHalfWay.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.ddlPlayHalfWay.Location = new System.Drawing.Point(299, 0);
 			this.ddlPlayHalfWay.Name = "ddlPlayHalfWay";

@@ -96,6 +96,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxVoice
             // 
+            cbxVoice.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxVoice.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbxVoice.Location = new System.Drawing.Point(154, 0);
             this.cbxVoice.Name = "cbxVoice";
@@ -122,6 +123,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxLanguage
             // 
+            cbxLanguage.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxLanguage.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbxLanguage.Location = new System.Drawing.Point(154, 0);
             this.cbxLanguage.Name = "cbxLanguage";
@@ -157,6 +159,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxMode
             // 
+            cbxMode.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxMode.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbxMode.Location = new System.Drawing.Point(154, 0);
             this.cbxMode.Name = "cbxMode";
@@ -182,6 +185,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbPlayOnFix
             // 
+            cbPlayOnFix.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbPlayOnFix.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbPlayOnFix.Location = new System.Drawing.Point(299, 0);
             this.cbPlayOnFix.Name = "cbPlayOnFix";

@@ -101,6 +101,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxWeightUnit
             // 
+            this.cbxWeightUnit.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxWeightUnit.Dock = System.Windows.Forms.DockStyle.Right;
             this.cbxWeightUnit.Location = new System.Drawing.Point(347, 0);
             this.cbxWeightUnit.Name = "cbxWeightUnit";

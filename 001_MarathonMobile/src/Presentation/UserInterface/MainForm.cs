@@ -75,12 +75,13 @@ namespace Marathon.Mobile.Presentation.UserInterface
             GpsService.GpsLocationEvent += GpsService_GpsLocationEvent;
             GpsService.GpsValidStatusChangeEvent += GpsService_GpsValidStatusChangeEvent;
             _notificationService.PowerStatusChanged += NotificationService_PowerStatusChanged;
-            _sensorService.AnnouncementTrigger += _announcements.PlayAll;
+            // A shake announces only while a sprint records, as the action key does.
+            _sensorService.AnnouncementTrigger += (s, e) => { if (_announcements.Started) _announcements.PlayAll(s, e); };
             _redrawTimer.Tick += (s, e) => RedrawValues();
 
+            Track = _repository.GetTracks().FirstOrDefault(x => x.Id == Global.Settings.LastUsedTrack);
             if (!RestoreUnfinishedSprint())
                 NewSprint();
-            Track = _repository.GetTracks().FirstOrDefault(x => x.Id == Global.Settings.LastUsedTrack);
             BuildMenu();
             ReloadSkin();
 
@@ -161,6 +162,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
         {
             if (Sprint.State == SprintState.Stopped) return;
             SetState(SprintState.Stopped);
+            // Only a sprint that records or is paused is offered back at the next start.
+            SprintPersistanceService.Get().Clear();
             RedrawAll();
         }
 
@@ -239,8 +242,12 @@ namespace Marathon.Mobile.Presentation.UserInterface
                 return false;
 
             var sprint = Sprint.GetPartialSprint(restored.First, restored.Last);
-            sprint.CalibrationModifier = _calibrationService.GetCurrentSettingValue();
+            sprint.CalibrationModifier = _calibrationService.Get(sprint.Id, Track, true).CalibrationValue;
             sprint.State = SprintState.Paused;
+            // Written back to State.tmp, as a running sprint is, so a second crash loses nothing.
+            SprintPersistanceService.Get().Save(sprint);
+            for (var node = sprint.First; node != null; node = node.Next)
+                SprintPersistanceService.Get().Save(node);
             SetSprint(sprint);
             return true;
         }
@@ -251,7 +258,10 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         private void NewSprint()
         {
-            var sprint = new Sprint { CalibrationModifier = _calibrationService.GetCurrentSettingValue() };
+            // Each sprint starts from its own calibration (run, track, application), not the last one's choice.
+            _calibrationService.ClearSelection();
+            var sprint = new Sprint();
+            sprint.CalibrationModifier = _calibrationService.Get(sprint.Id, Track, true).CalibrationValue;
             if (Global.Settings.EnableCalorieCalculation)
                 sprint.Weight = Global.Settings.WeightInGrams;
             sprint.InitMetabolicCalc();
@@ -307,6 +317,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
                     return;
                 }
                 SetTrack(form.SelectedTrack ?? _repository.GetTrack(sprint.Id));
+                _calibrationService.ClearSelection();
+                sprint.CalibrationModifier = _calibrationService.Get(sprint.Id, Track, true).CalibrationValue;
                 SetSprint(sprint);
             }
         }
@@ -358,7 +370,20 @@ namespace Marathon.Mobile.Presentation.UserInterface
                 if (form.ShowDialog() != DialogResult.Yes || form.ModifiedSprint == null) return;
                 var trimmed = form.ModifiedSprint;
                 if (trimmed.Saved)
+                {
                     _repository.SaveSprint(trimmed);
+                    // Its entry in Tracks.xml takes the trimmed figures, as SaveForm builds them.
+                    var tracks = _repository.GetTracks();
+                    var reference = tracks.SelectMany(t => t.Sprints).FirstOrDefault(r => r.Id == trimmed.Id);
+                    if (reference != null)
+                    {
+                        reference.Start = trimmed.First.Time;
+                        reference.Finnish = trimmed.Last.Time;
+                        reference.Paused = trimmed.TimePaused;
+                        reference.RawDistance = trimmed.RawDistance;
+                        _repository.SaveTracks(tracks);
+                    }
+                }
                 SetSprint(trimmed);
             }
         }
@@ -661,7 +686,11 @@ namespace Marathon.Mobile.Presentation.UserInterface
                             using (var form = new AboutForm())
                                 form.ShowDialog();
                         }),
-                    Item(MenuResources.Exit, (s, e) => ExitApp())
+                    Item(MenuResources.Exit, (s, e) =>
+                        {
+                            SprintPersistanceService.Get().Clear();
+                            ExitApp();
+                        })
                 });
         }
 
@@ -697,8 +726,9 @@ namespace Marathon.Mobile.Presentation.UserInterface
         private void RedrawAll()
         {
             if (_renderService == null) return;
-            _renderService.RedrawAll(Sprint, SatelliteStatus);
+            // The diagram first, so that a cleared one is drawn over by the background.
             _renderService.RedrawDiagram(Sprint);
+            _renderService.RedrawAll(Sprint, SatelliteStatus);
             Invalidate();
         }
 
@@ -759,6 +789,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             {
                 GpsService.Open(); // Its events come through the form's handle, which now exists.
                 UpdateCommands();
+                RedrawAll(); // The diagram drawn before the handle existed could not be shown.
             }
         }
 

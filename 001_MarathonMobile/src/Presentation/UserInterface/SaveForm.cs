@@ -106,6 +106,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // ddlTrack
             // 
+            this.ddlTrack.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.ddlTrack.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ddlTrack.Location = new System.Drawing.Point(167, 0);
             this.ddlTrack.Name = "ddlTrack";
@@ -166,6 +167,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxMethod
             // 
+            this.cbxMethod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxMethod.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbxMethod.Location = new System.Drawing.Point(167, 0);
             this.cbxMethod.Name = "cbxMethod";

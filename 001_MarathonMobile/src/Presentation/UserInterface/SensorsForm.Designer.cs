@@ -91,6 +91,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxAxis
             // 
+            this.cbxAxis.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxAxis.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbxAxis.Location = new System.Drawing.Point(200, 0);
             this.cbxAxis.Name = "cbxAxis";
@@ -144,6 +145,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxShakes
             // 
+            this.cbxShakes.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbxShakes.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cbxShakes.Location = new System.Drawing.Point(200, 0);
             this.cbxShakes.Name = "cbxShakes";

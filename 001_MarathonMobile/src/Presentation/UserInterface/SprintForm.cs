@@ -102,6 +102,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxTrack
             // 
+            cbxTrack.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             cbxTrack.Dock = DockStyle.Fill;
             cbxTrack.Location = new System.Drawing.Point(146, 0);
             cbxTrack.Name = "cbxTrack";
@@ -127,6 +128,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // cbxMethod
             // 
+            cbxMethod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             cbxMethod.Dock = DockStyle.Fill;
             cbxMethod.Location = new System.Drawing.Point(146, 0);
             cbxMethod.Name = "cbxMethod";

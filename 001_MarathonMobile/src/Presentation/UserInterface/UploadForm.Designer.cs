@@ -105,6 +105,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // ddlTrack
             // 
+            this.ddlTrack.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.ddlTrack.Dock = DockStyle.Fill;
             this.ddlTrack.Location = new System.Drawing.Point(140, 0);
             this.ddlTrack.Name = "ddlTrack";
@@ -157,6 +158,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // 
             // ddlMethod
             // 
+            this.ddlMethod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.ddlMethod.Dock = DockStyle.Fill;
             this.ddlMethod.Location = new System.Drawing.Point(140, 0);
             this.ddlMethod.Name = "ddlMethod";

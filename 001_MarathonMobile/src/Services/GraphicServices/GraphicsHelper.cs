@@ -109,9 +109,8 @@ namespace Marathon.Mobile.Services.GraphicServices
 
         	try
         	{
-        		// Parsed as a whole int, the top byte is zero, so Color.FromArgb yields alpha 0
-        		// and the color comes back fully transparent.
-        		// The hex string has no alpha part, so the color is made opaque.
+        		// Parsed as a whole int, the top byte (alpha) is zero; the hex string has no alpha
+        		// part, so the color is made opaque.
         		return Color.FromArgb(255, Color.FromArgb(int.Parse(hexColor, NumberStyles.HexNumber)));
         	}
         	catch (Exception ex)

@@ -64,7 +64,7 @@ namespace Marathon.Mobile.Services.TrialServices
             {
                 // The tick count is stored as a string. GetKeyDate parses it back with
                 // Convert.ToInt64.
-                product.SetValue(key, keyValue.Ticks, RegistryValueKind.String);
+                product.SetValue(key, keyValue.Ticks.ToString(CultureInfo.InvariantCulture), RegistryValueKind.String);
             }
             product.Close();
             softwareKey.Close();

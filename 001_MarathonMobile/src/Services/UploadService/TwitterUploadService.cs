@@ -58,8 +58,11 @@ namespace Marathon.Mobile.Services.UploadService
             };
 
             client.AddField("status", message);
-            client.AddField("lat", GetGeoCoord(latitude));
-            client.AddField("long", GetGeoCoord(longitude));
+            if (Settings.IncludeLocation)
+            {
+                client.AddField("lat", GetGeoCoord(latitude));
+                client.AddField("long", GetGeoCoord(longitude));
+            }
 
             // Only exceptions raised by the request itself are caught here. They are logged and
             // reported as Failed.
