@@ -18,7 +18,9 @@ namespace Marathon.Shared.Services.RenderServices
         public void DrawMapAsync(T item, Sprint sprint, Size size, Color lineColor, Color bgColor)
         {
             var nodes = Nodes(sprint);
-            var x = nodes.Select(n => n.Coordinates.Longitude * Math.Cos(n.Coordinates.Latitude * Math.PI / 180)).ToArray();
+            // Longitude is scaled by the cosine of the sprint's mean latitude, the same for every node.
+            var cos = Math.Cos(nodes.Select(n => n.Coordinates.Latitude).DefaultIfEmpty().Average() * Math.PI / 180);
+            var x = nodes.Select(n => n.Coordinates.Longitude * cos).ToArray();
             var y = nodes.Select(n => -n.Coordinates.Latitude).ToArray();
             RenderAsync(item, size, bgColor, g =>
                 {
