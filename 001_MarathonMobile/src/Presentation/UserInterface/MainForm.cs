@@ -242,7 +242,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
                 return false;
 
             var sprint = Sprint.GetPartialSprint(restored.First, restored.Last);
-            sprint.CalibrationModifier = _calibrationService.Get(sprint.Id, Track, true).CalibrationValue;
+            Calibrate(sprint);
             sprint.State = SprintState.Paused;
             // Written back to State.tmp, as a running sprint is, so a second crash loses nothing.
             SprintPersistanceService.Get().Save(sprint);
@@ -258,15 +258,23 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         private void NewSprint()
         {
-            // Each sprint starts from its own calibration (run, track, application), not the last one's choice.
-            _calibrationService.ClearSelection();
             var sprint = new Sprint();
-            sprint.CalibrationModifier = _calibrationService.Get(sprint.Id, Track, true).CalibrationValue;
+            Calibrate(sprint);
             if (Global.Settings.EnableCalorieCalculation)
                 sprint.Weight = Global.Settings.WeightInGrams;
             sprint.InitMetabolicCalc();
             SprintPersistanceService.Get().Clear();
             SetSprint(sprint);
+        }
+
+        /// <summary>
+        /// A new, restored or opened sprint starts from its own calibration (run, track,
+        /// application), not from the last sprint's choice.
+        /// </summary>
+        private void Calibrate(Sprint sprint)
+        {
+            _calibrationService.ClearSelection();
+            sprint.CalibrationModifier = _calibrationService.Get(sprint.Id, Track, true).CalibrationValue;
         }
 
         private void SetSprint(Sprint sprint)
@@ -317,8 +325,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
                     return;
                 }
                 SetTrack(form.SelectedTrack ?? _repository.GetTrack(sprint.Id));
-                _calibrationService.ClearSelection();
-                sprint.CalibrationModifier = _calibrationService.Get(sprint.Id, Track, true).CalibrationValue;
+                Calibrate(sprint);
                 SetSprint(sprint);
             }
         }
