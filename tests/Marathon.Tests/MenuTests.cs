@@ -27,9 +27,11 @@ namespace Marathon.Tests
             _main.Dispose();
         }
 
-        public static void Seed(MainForm main, Sprint sprint)
+        public static void Seed(MainForm main, Sprint sprint, Track track = null)
         {
             typeof(MainForm).GetProperty("Sprint").SetValue(main, sprint);
+            if (track != null)
+                typeof(MainForm).GetProperty("Track").SetValue(main, track);
         }
 
         /// <summary>
@@ -102,8 +104,7 @@ namespace Marathon.Tests
             var run = SprintData.Straight(3, 100, 60);
             SaveToTrack(walk, name, 1);
             var track = SaveToTrack(run, name, 2);
-            Seed(_main, new Sprint());
-            typeof(MainForm).GetProperty("Track").SetValue(_main, track);
+            Seed(_main, new Sprint(), track);
 
             var refused = Use(_main, MenuResources.Open, form =>
                 {
@@ -169,8 +170,7 @@ namespace Marathon.Tests
         {
             var sprint = SprintData.Straight(6, 100, 60);
             var track = SaveToTrack(sprint, "Trim " + Guid.NewGuid(), 2);
-            Seed(_main, sprint);
-            typeof(MainForm).GetProperty("Track").SetValue(_main, track);
+            Seed(_main, sprint, track);
 
             Use(_main, MenuResources.Trim, form =>
                 {

@@ -82,8 +82,7 @@ namespace Marathon.Tests
         {
             var sprint = SprintData.Straight(5, 100, 30);
             var track = SaveToTrack(sprint, "Calibrated " + Guid.NewGuid(), 2);
-            Seed(_main, sprint);
-            typeof(MainForm).GetProperty("Track").SetValue(_main, track);
+            Seed(_main, sprint, track);
 
             Use(_main, MenuResources.Calibration, form =>
                 {
