@@ -27,7 +27,7 @@ int ReadMsgQueue(void *queue, void *buffer, unsigned size, unsigned *read, int t
 }
 void *SetDevicePower(const char *device, unsigned flags, int state) { return 0; }
 void *SetSystemPowerState(const char *state, unsigned flags, int options) { return 0; }
-void *SetPowerRequirement(const char *device, int state, unsigned flags, const char *system, uint64_t stateFlags) { return &handle; }
+void *SetPowerRequirement(const char *device, int state, unsigned flags, const char *system, unsigned stateFlags) { return &handle; }
 int ReleasePowerRequirement(void *request) { return 0; }
 int SHGetSpecialFolderPath(void *owner, char *path, int folder, int create)
 {

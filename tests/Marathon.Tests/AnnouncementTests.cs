@@ -71,6 +71,17 @@ namespace Marathon.Tests
             Assert.Equal("invalid",
                 Announce(new PreviousResultComparationService(Run(), 5, SprintData.Straight(2, 500, 200), 1, AnnouncementMode.Time, Voice)));
 
+            // Standing still, the pace in min/km is infinite: nothing to say, and no failure.
+            Global.Settings.InvertTimeAndDistanceUnits = true;
+            try
+            {
+                Assert.Equal("invalid", Announce(new SpeedService(SprintData.Straight(2, 0, 300), 5, AnnouncementMode.Time, Voice)));
+            }
+            finally
+            {
+                Global.Settings.InvertTimeAndDistanceUnits = false;
+            }
+
             var interval = new IntervalService(Run(), Voice);
             Assert.Equal("beep Go", Announce(interval));
             Assert.Equal("beep Stop 1", Announce(interval));

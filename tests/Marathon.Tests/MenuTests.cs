@@ -68,7 +68,11 @@ namespace Marathon.Tests
         public void SaveWritesTheSprintUnderANewTrack()
         {
             var sprint = SprintData.Straight(5, 100, 30);
-            Seed(_main, sprint);
+            // The current track, calibrated to 120%, stays selected in the disabled track list.
+            var current = SaveToTrack(SprintData.Straight(2, 10, 5), "Road " + Guid.NewGuid(), 2);
+            current.CalibrationSettings = new CalibrationSettings(1.2, CalibrationEnum.Track);
+            _repository.UpdateTrack(current);
+            Seed(_main, sprint, current);
             var name = "Forest " + Guid.NewGuid();
 
             var refused = Use(_main, MenuResources.Save, form =>

@@ -109,6 +109,13 @@ namespace Marathon.Tests
             var before = File.Exists(sound) ? File.GetLastWriteTimeUtc(sound) : DateTime.MinValue;
             var settings = Marathon.Mobile.Global.Settings;
             settings.Announcements.TimeAndDistanceEnabled = true;
+            // A goal sprint that was deleted since it was chosen leaves the other announcements on.
+            settings.Announcements.GoalEnabled = true;
+            settings.GoalComparation = new Marathon.Mobile.Model.GoalComparationSettings
+                {
+                    Mode = Marathon.Mobile.Model.Enums.GoalComparationMode.PreviousResult,
+                    SprintReference = new Marathon.Mobile.Model.SprintReference { Id = Guid.NewGuid() }
+                };
             var fixSound = settings.Announcements.GpsFixSound;
             settings.Announcements.GpsFixSound = null; // Only the announcement is heard.
             settings.Sensors = new Marathon.Mobile.Model.SensorsSettings { AnnounceOnShake = true, Axis = Marathon.Mobile.Services.SensorServices.Axis.X, Force = 10, NrOfShakes = 3 };
@@ -131,6 +138,8 @@ namespace Marathon.Tests
             {
                 settings.Sensors = Marathon.Mobile.Model.SensorsSettings.Default;
                 settings.Announcements.TimeAndDistanceEnabled = false;
+                settings.Announcements.GoalEnabled = false;
+                settings.GoalComparation = new Marathon.Mobile.Model.GoalComparationSettings();
                 settings.Announcements.GpsFixSound = fixSound;
                 Environment.SetEnvironmentVariable("MARATHON_GSENSOR", null);
             }

@@ -119,9 +119,12 @@ namespace Marathon.Tests
         [Fact]
         public void CalorieCalculationSetsTheWeight()
         {
+            // A recorded sprint without a weight: the form offers the weight typed, even half typed.
+            Seed(_main, SprintData.Straight(3, 100, 30));
             Use(_main, MenuResources.CalorieCalculation, form =>
                 {
                     Ui.Field<CheckBox>(form, "cbxEnableCalorieCalculation").Checked = true;
+                    Ui.Field<TextBox>(form, "txtWeight").Text = ".";
                     Ui.Field<TextBox>(form, "txtWeight").Text = "70";
                     Ui.Field<ComboBox>(form, "cbxWeightUnit").SelectedIndex = 0;
                     Ui.Click(form, MenuResources.Ok);
@@ -144,12 +147,15 @@ namespace Marathon.Tests
             Assert.False(Global.Settings.KeepGpsAlive);
             Assert.True(Global.Settings.PreventUnattendedMode);
 
+            // A count the list doesn't offer, from an edited settings file, is kept.
+            Global.Settings.Sensors.NrOfShakes = 9;
             Use(_main, MenuResources.Sensors, form =>
                 {
                     Ui.Field<CheckBox>(form, "cbxTriggerOnShake").Checked = true;
                     Ui.Click(form, MenuResources.Save);
                 });
             Assert.True(Global.Settings.Sensors.AnnounceOnShake);
+            Assert.Equal(9, Global.Settings.Sensors.NrOfShakes);
             Global.Settings.Sensors = SensorsSettings.Default;
             Global.Settings.KeepGpsAlive = true;
             Global.Settings.PreventUnattendedMode = false;
@@ -198,6 +204,9 @@ namespace Marathon.Tests
         {
             var skins = Path.Combine(Global.ApplicationFolder, "Skins", "480x536");
             var name = "Mine" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            // A folder beside the screen sizes that names only a width is passed over.
+            var other = Path.Combine(Global.ApplicationFolder, "Skins", "480");
+            Directory.CreateDirectory(other);
 
             var refused = Use(_main, MenuResources.SkinEditor, form =>
                 {
@@ -239,6 +248,7 @@ namespace Marathon.Tests
             Assert.Equal(name, Global.Settings.Skin);
             Ui.Click(_main, "Default");
             Directory.Delete(Path.Combine(skins, name), true);
+            Directory.Delete(other);
         }
     }
 }

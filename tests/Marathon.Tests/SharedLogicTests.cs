@@ -101,6 +101,41 @@ namespace Marathon.Tests
         }
 
         [Fact]
+        public void TrimmedValuesKeepTheirWholeNumberAndByteCountsTakeTheirSpecifier()
+        {
+            var invariant = System.Globalization.CultureInfo.InvariantCulture;
+            Assert.Equal("1000", FormatHelper.GetFormatedValue("{0:###}", string.Empty, 1000, true, invariant));
+            Assert.Equal("12", FormatHelper.GetFormatedValue("{0:###}", string.Empty, 11.96, true, invariant));
+            Assert.Equal("2 KB", string.Format(new ByteFormatProvider(), "{0:0}", 2048));
+        }
+
+        [Fact]
+        public void NodesAreWalkedByTheStepsToThemAndEnumerationsKeepTheirOwnPlace()
+        {
+            var sprint = new Sprint { CalibrationModifier = 1 };
+            sprint.AddPoint(SprintData.Node(0, 0));
+            sprint.AddPoint(SprintData.Node(100, 10));
+            sprint.AddPoint(SprintData.Node(300, 20));
+            Assert.Same(sprint.Last, sprint.First.Next.MoveForwardByDistance(150));
+
+            Assert.Equal(3, sprint.Zip(sprint, (a, b) => a == b).Count(same => same));
+        }
+
+        [Fact]
+        public void ThemeColorTintsEveryRowOfASkinImage()
+        {
+            var image = new System.Drawing.Bitmap(1, 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            using (var g = System.Drawing.Graphics.FromImage(image))
+                g.Clear(System.Drawing.Color.White);
+            var theme = Marathon.Mobile.Services.GraphicServices.GraphicsHelper.GetThemeColor();
+
+            Marathon.Mobile.Services.GraphicServices.GraphicsHelper.ApplyThemeColorOnBitmap(image);
+
+            for (int y = 0; y < 3; y++)
+                Assert.Equal(System.Drawing.Color.FromArgb(theme.R, theme.G, theme.B), image.GetPixel(0, y));
+        }
+
+        [Fact]
         public void TimeSpansShowAsHoursMinutesSeconds()
         {
             Assert.Equal("26:03:04", new TimeSpan(1, 2, 3, 4).ToStringHhmmss());

@@ -122,6 +122,8 @@ namespace Marathon.Tests
             Assert.Equal(new string('a', 137) + "...", TwitterFormatService.TrimMessageNoUrl(text, 140));
             Assert.Equal(text.Substring(0, 116) + "... [Url]", TwitterFormatService.TrimMessage(text + " [Url]", 140, 20));
             Assert.Equal("short [Url]", TwitterFormatService.TrimMessage("short [Url]", 140, 20));
+            // A link that would end in the last three characters is moved to the end, not cut.
+            Assert.Equal(new string('a', 116) + "... [Url]", TwitterFormatService.TrimMessage(new string('a', 118) + "[Url] " + text, 140, 20));
         }
     
         [Fact]

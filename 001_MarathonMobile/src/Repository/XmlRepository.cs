@@ -66,6 +66,10 @@ namespace Marathon.Mobile.Repository
             }
             catch (IOException)
             {
+                // A tracks file that is there but can't be read is no empty list: a caller would
+                // save that list over every track.
+                if (File.Exists(MapSettingsPath("Tracks.xml")))
+                    throw;
                 return new List<Track>();
             }
         }
@@ -182,8 +186,8 @@ namespace Marathon.Mobile.Repository
                 {
                     try
                     {
-                        // A folder named "480x640" yields Size(480, 640). Non-numeric or
-                        // out-of-range parts are skipped.
+                        // A folder named "480x640" yields Size(480, 640). Non-numeric,
+                        // out-of-range or missing parts are skipped.
                         var size = subDir.Name.Split('x');
                         int w = Convert.ToInt32(size[0]);
                         int h = Convert.ToInt32(size[1]);
@@ -192,6 +196,8 @@ namespace Marathon.Mobile.Repository
                     catch (FormatException)
                     { }
                     catch (OverflowException)
+                    { }
+                    catch (IndexOutOfRangeException)
                     { }
                 }
             }

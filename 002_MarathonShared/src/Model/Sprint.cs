@@ -412,7 +412,9 @@ namespace Marathon.Shared.Model
         #region Implement IEnumerable
         public IEnumerator<SprintNode> GetEnumerator()
         {
-            return this;
+            // Each enumeration walks the nodes with its own cursor, so two can run at once.
+            for (var node = _firstNode; node != null; node = node.Next)
+                yield return node;
         }
 
         IEnumerator IEnumerable.GetEnumerator()

@@ -133,7 +133,7 @@ namespace Marathon.Shared.Model
 		#region Utility Methods
 
 		/// <summary>
-		/// Each step adds the Distance of the node being left. The result is the first node at or
+		/// Each step adds the Distance of the node stepped onto. The result is the first node at or
 		/// past the requested distance, or null if the track ends first. A distance of zero or less
 		/// returns this node.
 		/// </summary>
@@ -146,7 +146,7 @@ namespace Marathon.Shared.Model
 			{
 				if (currentSprint.Next == null)
 					return null;
-				distanceMoved += currentSprint.Distance;
+				distanceMoved += currentSprint.Next.Distance;
 				currentSprint = currentSprint.Next;
 				iteration++;
 			}

@@ -51,6 +51,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
                     // A zero sprint weight preselects reset, so the current weight is offered in
                     // its place.
                     cbxResetResultWeight.Checked = true;
+                    SetWeightLabel();
                 }
 
                 // Handlers are attached after the initial values are set, so setup does not re-run
@@ -125,12 +126,13 @@ namespace Marathon.Mobile.Presentation.UserInterface
         {
             get
             {
-                if (string.IsNullOrEmpty(txtWeight.Text))
+                double weight;
+                if (string.IsNullOrEmpty(txtWeight.Text) || !double.TryParse(txtWeight.Text, out weight))
                 {
                     return 0;
                 }
 
-                return WeightHelper.ToGrams(Convert.ToDouble(txtWeight.Text), WeightUnit);
+                return WeightHelper.ToGrams(weight, WeightUnit);
             }
         }
 

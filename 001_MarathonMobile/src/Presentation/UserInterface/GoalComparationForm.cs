@@ -96,7 +96,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             // Keeps the trackbar inside its 50..200 range; assigning a Value outside
             // Minimum..Maximum throws, so the clamp at 80 has to run first. Example: a modifier of
             // 1.25 becomes 125.
-            tbPreviousResultPercentage.Value = (int)(100*ComparationSettings.PercentageTimeModifier);
+            tbPreviousResultPercentage.Value = (int)Math.Round(100*ComparationSettings.PercentageTimeModifier);
         }
 
         private void tbPreviousResultPercentage_ValueChanged(object sender, EventArgs e)

@@ -34,6 +34,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
             {
                 components.Dispose();
             }
+            if (disposing && _timer != null)
+                _timer.Dispose();
             base.Dispose(disposing);
         }
 
@@ -157,8 +159,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
         #region IDisposable Members
 
         /// <summary>
-        /// Runs only when called through IDisposable, as a using statement does. It disposes the
-        /// timer before disposing the form.
+        /// Runs when called through IDisposable, as a using statement does. It disposes the timer
+        /// before disposing the form; a form disposed any other way disposes it in Dispose(bool).
         /// </summary>
         void IDisposable.Dispose()
         {

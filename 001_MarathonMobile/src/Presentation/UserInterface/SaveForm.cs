@@ -349,9 +349,9 @@ namespace Marathon.Mobile.Presentation.UserInterface
                 return;
             }
 
-            // Calibration is resolved for the track chosen in the list. It feeds both the
-            // reference and the sprint's modifier.
-            var calibrationSettings = _calibrationService.Get(_sprint.Id, ddlTrack.SelectedItem as Track, false);
+            // Calibration is resolved for the track chosen in the list, or for no track when a new
+            // one is made. It feeds both the reference and the sprint's modifier.
+            var calibrationSettings = _calibrationService.Get(_sprint.Id, chkNewTrack.Checked ? null : ddlTrack.SelectedItem as Track, false);
 
             var sprintReference = new SprintReference
                                       {
@@ -405,6 +405,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
                                 };
 
                 _tracks.Add(track);
+                Global.Settings.LastUsedTrack = track.Id;
             }
             else         //add to existing track
             {
@@ -420,8 +421,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
             _repository.RemoveUnusedTracks();
 
             // The type checks skip the update when nothing is selected, so the previous setting
-            // stays.
-            if (ddlTrack.SelectedValue is Guid)
+            // stays. A new track was set as last used above.
+            if (!chkNewTrack.Checked && ddlTrack.SelectedValue is Guid)
                 Global.Settings.LastUsedTrack = (Guid)ddlTrack.SelectedValue;
 
             if (cbxMethod.SelectedValue is int)

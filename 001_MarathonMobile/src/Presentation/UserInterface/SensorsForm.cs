@@ -32,7 +32,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
         void PopulateControls()
         {
             // Only 2 to 7 shakes are offered. A stored count outside this range leaves the box
-            // with no selection.
+            // with no selection, and Settings then keeps the stored count.
             cbxShakes.Items.Add(2);
             cbxShakes.Items.Add(3);
             cbxShakes.Items.Add(4);
@@ -122,7 +122,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
                 // left as it is.
                 return new SensorsSettings
                 {
-                    NrOfShakes = (int)cbxShakes.SelectedItem,
+                    NrOfShakes = cbxShakes.SelectedItem is int ? (int)cbxShakes.SelectedItem : Global.Settings.Sensors.NrOfShakes,
                     Force = tbForce.Value,
                     AnnounceOnShake = cbxTriggerOnShake.Checked,
                     Axis = (SensorServices.Axis)cbxAxis.SelectedItem

@@ -362,7 +362,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
                           Convert.ToString(sprint.Id),
                           Convert.ToString(sprint.Start.ToLocalTime(), Global.CurrentCulture),
                           String.Format(_formatService.DistanceFormatProvider, "{0:##S}", sprint.Distance),
-                          String.Format("{0:00}:{1:00}:{2:00}", t.Hours, t.Minutes, t.Seconds)
+                          String.Format("{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds)
                       };
 
             return item;

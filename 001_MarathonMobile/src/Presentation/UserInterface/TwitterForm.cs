@@ -253,6 +253,9 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         private void btnGetAuthCode_Click(object sender, EventArgs e)
         {
+            // The handler is attached in the constructor already; it is taken off first, so the
+            // page opens once per click.
+            _handshakeService.ShowBrowserAuthentication -= _handshakeService_ShowBrowserAuthentication;
             _handshakeService.ShowBrowserAuthentication += _handshakeService_ShowBrowserAuthentication;
             // Requesting the application token leads to the ShowBrowserAuthentication event, which
             // opens the browser.

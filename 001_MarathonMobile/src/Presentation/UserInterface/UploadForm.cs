@@ -240,7 +240,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
                         // After a successful upload the form is already closed.
                         if (!uploaded)
                             Invoke(new InvokeGuiEndUploadDelegate(GuiEndUpload));
-                        lock (this) _uploadThread = null;
+                        lock (this) if (_uploadThread == Thread.CurrentThread) _uploadThread = null;
                     }
                 }
             );

@@ -128,7 +128,15 @@ namespace Marathon.Mobile.Services.AnnouncementServices
 					{
 						if (distanceCalculationRequired || settings.GoalEnabled)
 						{
-							goalTimeSprint = GetGoalTimeSprint();
+							// A reference sprint that can no longer be loaded leaves no goal sprint.
+							try
+							{
+								goalTimeSprint = GetGoalTimeSprint();
+							}
+							catch (RepositoryException ex)
+							{
+								LogService.Get().WriteLine(DeviceLogLevel.Normal, string.Format("{0}:{1}", ex.GetType(), ex.Message));
+							}
 						}
 					}
 

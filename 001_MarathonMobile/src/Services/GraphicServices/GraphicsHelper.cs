@@ -36,8 +36,6 @@ namespace Marathon.Mobile.Services.GraphicServices
     	/// <param name="alignment">the alignment of the text</param>
 		public static void DrawCenteredText(Graphics g, Rectangle drawRect, string text, Font font, Color color, ItemAlignment alignment)
 		{
-			// The brush is never disposed here, so each call leaves a native brush for the
-			// finalizer.
 			SizeF textSize = g.MeasureString(text, font);
 			Brush brush = new SolidBrush(color);
 
@@ -61,6 +59,7 @@ namespace Marathon.Mobile.Services.GraphicServices
                 // right, start at end - textWidth
                 g.DrawString(text, font, brush, new RectangleF(drawRect.X + drawRect.Width - textSize.Width, drawRect.Y + offsetY, textSize.Width, textSize.Height));
 			}
+			brush.Dispose();
 		}
 
         /// <summary>
@@ -79,6 +78,7 @@ namespace Marathon.Mobile.Services.GraphicServices
             // 20.
             Font tempFont = new Font(fontFamily, 100, style );
             float adjustingFactor = heightInPixels / g.MeasureString("M", tempFont).Height;
+            tempFont.Dispose();
 
         	return new Font(fontFamily, adjustingFactor * 100, style);
         }
@@ -153,20 +153,25 @@ namespace Marathon.Mobile.Services.GraphicServices
         	BitmapData bmpData = bitmap.LockBits(rectangle, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
 
         	IntPtr ptr = bmpData.Scan0;
-        	// Stride can include row padding, so padding bytes are also read and rewritten.
+        	// Stride can include row padding, so each row's pixels start at a multiple of Stride
+        	// and the padding bytes after them are left alone.
         	int numBytes = bmpData.Stride*bitmap.Height;
 			var rgbValues = new byte[numBytes];
             Marshal.Copy(ptr, rgbValues, 0, numBytes);
 
             // modify the data.
-			for (int counter = 2; counter < rgbValues.Length; counter += 3)
-            	rgbValues[counter] = (byte) (rgbValues[counter]*themeR/255);
+			for (int row = 0; row < numBytes; row += bmpData.Stride)
+			{
+				int rowEnd = row + bitmap.Width*3;
+				for (int counter = row + 2; counter < rowEnd; counter += 3)
+					rgbValues[counter] = (byte) (rgbValues[counter]*themeR/255);
 
-			for (int counter = 1; counter < rgbValues.Length; counter += 3)
-            	rgbValues[counter] = (byte) (rgbValues[counter]*themeG/255);
+				for (int counter = row + 1; counter < rowEnd; counter += 3)
+					rgbValues[counter] = (byte) (rgbValues[counter]*themeG/255);
 
-			for (int counter = 0; counter < rgbValues.Length; counter += 3)
-            	rgbValues[counter] = (byte) (rgbValues[counter]*themeB/255);
+				for (int counter = row; counter < rowEnd; counter += 3)
+					rgbValues[counter] = (byte) (rgbValues[counter]*themeB/255);
+			}
 
             // copy the data back (via the Scan0 ptr) and unlock the bits
             Marshal.Copy(rgbValues, 0, ptr, numBytes);

@@ -330,7 +330,8 @@ namespace Marathon.Mobile.Services.GraphicServices
             // no leftover pixels show there.
             if (!backgroundRectangle.Contains(clipRectangle))
             {
-                _graphics.FillRectangle(new SolidBrush(GraphicsHelper.GetThemeColor()), clipRectangle);
+                using (var brush = new SolidBrush(GraphicsHelper.GetThemeColor()))
+                    _graphics.FillRectangle(brush, clipRectangle);
             }
 
             if (!LockBackground)
@@ -456,7 +457,8 @@ namespace Marathon.Mobile.Services.GraphicServices
                     _diagram = new Bitmap(size.Width, size.Height);
                     using (Graphics g = Graphics.FromImage(_diagram))
                     {
-                        g.FillRectangle(new SolidBrush(bgColor), new Rectangle(0, 0, 5, 5));
+                        using (var brush = new SolidBrush(bgColor))
+                            g.FillRectangle(brush, new Rectangle(0, 0, 5, 5));
                     }
                 }
             }

@@ -90,7 +90,7 @@ namespace Marathon.Mobile.Services.GraphicServices
 
             if (skins.Count() < 1)
             {
-                throw new GraphicsService.SkinLoadException(MainResources.NoSuitableSkinForResFormatString);
+                throw new GraphicsService.SkinLoadException(string.Format(MainResources.NoSuitableSkinForResFormatString, size.Width, size.Height));
             }
 
             return skins;

@@ -141,9 +141,10 @@ namespace Marathon.Mobile.Services.UploadService
             int urlPosition = message.IndexOf("[Url]");
             int urlEndPosition = urlPosition + urlLenth;
 
-            // When the URL would end past the limit, the text is cut to length - 4 - urlLenth
-            // characters and "... [Url]" is added, which moves the placeholder to the end.
-            if (urlEndPosition > length)
+            // When the URL would end past the limit, or within the "..." that a plain cut adds, the
+            // text is cut to length - 4 - urlLenth characters and "... [Url]" is added, which
+            // moves the placeholder to the end.
+            if (urlEndPosition > length - 3)
             {
                 return message.Substring(0, length - 4 - urlLenth) + "... [Url]";
             }

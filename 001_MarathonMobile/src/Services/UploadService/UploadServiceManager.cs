@@ -45,9 +45,11 @@ namespace Marathon.Mobile.Services.UploadService
 						var twitFormat = new TwitterFormatService(Global.Settings.Twitter);
 						twitResult = service.GetTweetInfo(sprint.Id.ToString(), twitAuth.ShouldGenerateUrl);
 
-						// The tweet is tagged with the last recorded coordinate of the sprint.
+						// The tweet is tagged with the last recorded coordinate of the sprint. It is
+						// sent only with its tweet info; a failed info status is reported below.
 						var coord = sprint.Last.Coordinates;
-						sendResult = twitAuth.SendTweet(twitFormat.GetCurrentTweet(sprint, twitResult.ShortUrlk__BackingField, travelMethod, track.Name, notes, twitResult.Locationk__BackingField), coord.Latitude, coord.Longitude);
+						if (twitResult.Statusk__BackingField == TweetResultEnum.Success)
+							sendResult = twitAuth.SendTweet(twitFormat.GetCurrentTweet(sprint, twitResult.ShortUrlk__BackingField, travelMethod, track.Name, notes, twitResult.Locationk__BackingField), coord.Latitude, coord.Longitude);
 					}
 				}
 			}
@@ -81,8 +83,8 @@ namespace Marathon.Mobile.Services.UploadService
 					throw new ServiceException(String.Format(MiscFormResources.UploadFailed_OldVersion, MiscFormResources.Url));
 			}
 
-			// twitResult is set only when the upload succeeded and tweet was true. Its status is
-			// checked only after SendTweet has already run.
+			// twitResult is set only when the upload succeeded and tweet was true. SendTweet ran
+			// only when its status was Success.
 			if (twitResult != null)
 			{
 				switch (twitResult.Statusk__BackingField)

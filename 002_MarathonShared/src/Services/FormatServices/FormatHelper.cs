@@ -39,8 +39,9 @@ namespace Marathon.Shared.Services.FormatServices
                 if (character == '#') current += 1;
             }
             // Decimal places are the '#' count minus the integer part's magnitude; with "###" and
-            // 12.3, 3 - 1.09 truncates to 1 decimal, giving "12.3".
-            int digits = (int)(current - Math.Log10(Math.Abs(rawValue)));
+            // 12.3, 3 - 1.09 truncates to 1 decimal, giving "12.3". Zero has no magnitude and gets
+            // no decimals.
+            int digits = rawValue == 0 ? 0 : (int)(current - Math.Log10(Math.Abs(rawValue)));
             var tailDigits = string.Empty;
             for (int index = 0; index < digits; index += 1)
                 tailDigits += "0";
@@ -63,9 +64,9 @@ namespace Marathon.Shared.Services.FormatServices
             string result = string.Format(cultureInfo, formatString, rawValue, suffix);
 
             // The trim acts on the whole string, so it only removes zeros when the suffix does not
-            // end the text.
-            if (excludeTailingZeros)
-                return result.TrimEnd(new[] { '0' });
+            // end the text, and only decimal zeros, with the separator they leave.
+            if (excludeTailingZeros && digits > 0)
+                return result.TrimEnd(new[] { '0' }).TrimEnd(cultureInfo.NumberFormat.NumberDecimalSeparator.ToCharArray());
 
             return result;
         }

@@ -55,6 +55,7 @@ namespace Marathon.Shared.Services.RenderServices
             // Scales the reference height to the target pixel height; if "M" measures 120 pixels
             // and 30 is wanted, the ratio is 0.25 and the height becomes -25.
             float fHeight = (float)heightInPixels/g.MeasureString("M", font).Height;
+            font.Dispose();
 
             fontLogic.Height = (int) (fHeight*-100);
             return Font.FromLogFont(fontLogic);

@@ -32,7 +32,12 @@ namespace Marathon.Shared.Utilities.EarthStructures
 
 		public bool Equals(EarthCoordinate other)
 		{
-			return Latitude == other.Latitude && Longitude == other.Longitude && Altitude == other.Altitude;
+			return other != null && Latitude == other.Latitude && Longitude == other.Longitude && Altitude == other.Altitude;
+		}
+
+		public override int GetHashCode()
+		{
+			return Latitude.GetHashCode() ^ Longitude.GetHashCode() ^ Altitude.GetHashCode();
 		}
 
 		public override string ToString()

@@ -100,7 +100,8 @@ namespace Marathon.Mobile.Presentation.UserInterface.Skinning
                 MessageBox.Show(MiscFormResources.SkinEditorNoSkinSelected, MiscFormResources.Information, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                 return;
             }
-            else if (lbxSkins.SelectedItem.ToString().ToLower() == "default" && rbEditCurrent.Checked)
+            else if ((lbxSkins.SelectedItem.ToString().ToLower() == "default" && rbEditCurrent.Checked) ||
+                (rbEditCopy.Checked && txtNewSkinName.Text.ToLower() == "default"))
             {
                 MessageBox.Show(MiscFormResources.SkinEditorCantEditDefaultSkin, MiscFormResources.Information, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                 return;

@@ -44,8 +44,9 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Instructions
             if (valuePosition == 0)
                 return 0;
 
-            // Digits are read from the absolute value, so the sign is never spoken.
-            var posDouble = _number > 0 ? _number : _number * -1;
+            // Digits are read from the absolute value, rounded to the decimals spoken, so the sign
+            // is never spoken.
+            var posDouble = Math.Round(_number > 0 ? _number : _number * -1, GetNumberOfDecimals(), MidpointRounding.AwayFromZero);
 
             var initialString =
                 Convert.ToString(posDouble, CultureInfo.InvariantCulture);
@@ -129,7 +130,7 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Instructions
             // plus "4".
             if(characterAtTwoPosition == 1)
                 instructions.Add(new PlayFileInstruction(string.Format("{0}{1}.wav", characterAtTwoPosition, characterAtOnePosition)));
-            else if (characterAtOnePosition != 0 || _number < 1)
+            else if (characterAtOnePosition != 0 || Math.Abs(_number) < 1)
                 instructions.Add(new PlayFileInstruction(string.Format("{0}.wav", characterAtOnePosition)));
 
             return instructions;

@@ -38,7 +38,7 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Services
                 int diffFrom = (int)(currentDistanceCovered - supposedDistanceCovered);
 
                 // the rounded time gained/lost
-                int seconds = (int)(diffFrom / averageSpeed + 0.5);
+                int seconds = (int)Math.Floor(diffFrom / averageSpeed + 0.5);
                 return new TimeSpan(0, 0, seconds);
             }
         }

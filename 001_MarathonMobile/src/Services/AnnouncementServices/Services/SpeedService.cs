@@ -50,10 +50,12 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Services
             // the same way.
             var format = Global.Settings.Announcements.HighDecimalDetails ? "{0:###}" : "{0:##}";
 
-            // Speeds are rounded by formatting to text and then parsed back, so the text must
-            // parse under the current culture.
-            var avgSpeed = System.Convert.ToDouble(string.Format(formatService.SpeedFormatProvider, format, _sprint.AverageSpeed));
-            var actualSpeed = System.Convert.ToDouble(string.Format(formatService.SpeedFormatProvider, format, _sprint.CurrentSpeed));
+            // Speeds are rounded by formatting to text and then parsed back under the current
+            // culture, which reads the "∞" that a pace at a standstill is written as.
+            var numberFormat = (System.Globalization.NumberFormatInfo)System.Globalization.NumberFormatInfo.CurrentInfo.Clone();
+            numberFormat.PositiveInfinitySymbol = "∞";
+            var avgSpeed = System.Convert.ToDouble(string.Format(formatService.SpeedFormatProvider, format, _sprint.AverageSpeed), numberFormat);
+            var actualSpeed = System.Convert.ToDouble(string.Format(formatService.SpeedFormatProvider, format, _sprint.CurrentSpeed), numberFormat);
 
             instructions.Add("[AverageSpeed]", new NumericInstruction(avgSpeed, format));
             instructions.Add("[CurrentSpeed]", new NumericInstruction(actualSpeed, format));

@@ -50,7 +50,7 @@ namespace Marathon.Mobile.Services.IdleServices.PInvoke
           CedevicePowerStateState deviceState,
           uint deviceFlags,
           string pvSystemState,
-          UInt64 stateFlags
+          uint stateFlags
         );
 
         [DllImport("coredll.dll", SetLastError = true)]

@@ -24,12 +24,10 @@ namespace Marathon.Mobile.Services.FormatServices
             if (value > 1024) { value = value / 1024; suffix = " KB"; }
             if (value > 1024) { value = value / 1024; suffix = " MB"; }
             if (value > 1024) { value = value / 1024; suffix = " GB"; }
-            // TB only changes the suffix; the value is not divided again, so it still holds the GB
-            // count.
-            if (value > 1024) { suffix = " TB"; }
+            if (value > 1024) { value = value / 1024; suffix = " TB"; }
 
-            // The format string receives the already scaled value as argument zero.
-            if (format != null) return string.Format(format, value) + suffix;
+            // The format specifier is applied to the already scaled value.
+            if (format != null) return value.ToString(format) + suffix;
             return value + suffix;
         }
     }
