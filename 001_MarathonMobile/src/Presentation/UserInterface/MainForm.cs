@@ -246,7 +246,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
             sprint.State = SprintState.Paused;
             // Written back to State.tmp, as a running sprint is, so a second crash loses nothing.
             SprintPersistanceService.Get().Save(sprint);
-            for (var node = sprint.First; node != null; node = node.Next)
+            foreach (var node in sprint)
                 SprintPersistanceService.Get().Save(node);
             SetSprint(sprint);
             return true;
