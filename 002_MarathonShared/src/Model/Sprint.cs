@@ -394,18 +394,18 @@ namespace Marathon.Shared.Model
         {
             get
             {
-                var totalSeconds = 0L;
+                var totalTicks = 0L;
                 foreach (var sprintNode in this)
                 {
                     if (sprintNode.Ignore)
                     {
                         if (sprintNode.Previous != null)
                         {
-                            totalSeconds += (sprintNode.Time - sprintNode.Previous.Time).Ticks;
+                            totalTicks += (sprintNode.Time - sprintNode.Previous.Time).Ticks;
                         }
                     }
                 }
-                return new TimeSpan(totalSeconds);
+                return new TimeSpan(totalTicks);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Marathon.Shared.Model
 		{
 			// Values are joined without separators and formatted with the invariant culture, so
 			// the text is the same on any device locale.
-			return Convert.ToString(this.Coordinates.ToString(CultureInfo.InvariantCulture) + this.Time.Ticks.ToString(CultureInfo.InvariantCulture));
+			return this.Coordinates.ToString(CultureInfo.InvariantCulture) + this.Time.Ticks.ToString(CultureInfo.InvariantCulture);
 		}
 
 
@@ -140,17 +140,15 @@ namespace Marathon.Shared.Model
 		public SprintNode MoveForwardByDistance(double distance)
 		{
 			double distanceMoved = 0;
-			SprintNode currentSprint = this;
-			int iteration = 0;
+			SprintNode currentNode = this;
 			while (distanceMoved < distance)
 			{
-				if (currentSprint.Next == null)
+				if (currentNode.Next == null)
 					return null;
-				distanceMoved += currentSprint.Next.Distance;
-				currentSprint = currentSprint.Next;
-				iteration++;
+				distanceMoved += currentNode.Next.Distance;
+				currentNode = currentNode.Next;
 			}
-			return currentSprint;
+			return currentNode;
 		}
 
 
@@ -294,8 +292,7 @@ namespace Marathon.Shared.Model
 				// than two earlier nodes, this node's own speed is used.
 				if (Previous != null && Previous.Previous != null)
 				{
-					double totalSpeedIdea = Speed + Previous.Speed + Previous.Previous.Speed;
-					return totalSpeedIdea / 3;
+					return (Speed + Previous.Speed + Previous.Previous.Speed) / 3;
 				}
 				else
 					return Speed;
@@ -309,18 +306,18 @@ namespace Marathon.Shared.Model
 		/// </summary>
 		public double AverageSpeedOver(int seconds)
 		{
-			double totalDistanceIdea = 0.0;
-			TimeSpan totalTimeIdea = new TimeSpan();
+			double totalDistance = 0.0;
+			TimeSpan totalTime = new TimeSpan();
 			SprintNode currentNode = this;
 			while (Time - currentNode.Time < new TimeSpan(0, 0, seconds))
 			{
-				totalDistanceIdea += currentNode.Distance;
-				totalTimeIdea += currentNode.Timespan;
+				totalDistance += currentNode.Distance;
+				totalTime += currentNode.Timespan;
 				currentNode = currentNode.Previous;
 				if (currentNode == null)
 					return double.NaN;
 			}
-			return (totalDistanceIdea / totalTimeIdea.TotalSeconds);
+			return (totalDistance / totalTime.TotalSeconds);
 		}
 
 		public double AltitudeChange

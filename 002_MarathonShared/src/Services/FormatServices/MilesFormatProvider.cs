@@ -33,7 +33,7 @@ namespace Marathon.Shared.Services.FormatServices
             return !_isSpeedMeasurement ? FormatValueAsDistance(format, d) : FormatValueAsSpeed(format, d);
         }
 
-        private string FormatValueAsSpeed(string format, double meters)
+        private string FormatValueAsSpeed(string format, double metersPerSecond)
         {
             var uom = string.Empty;
             // An "S" anywhere in the format adds the unit label.
@@ -44,7 +44,7 @@ namespace Marathon.Shared.Services.FormatServices
 
             // Converts meters per second to miles per hour: 1 m/s is about 2.2369 mi/h, so 10 m/s
             // becomes about 22.37 mi/h.
-            return MetricFormatProvider.GetFormatedValue(format, uom, 2.23693629 * meters);
+            return MetricFormatProvider.GetFormatedValue(format, uom, 2.23693629 * metersPerSecond);
         }
 
         private string FormatValueAsDistance(string format, double meters)

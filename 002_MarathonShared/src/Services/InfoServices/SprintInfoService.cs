@@ -45,7 +45,7 @@ namespace Marathon.Shared.Services.InfoServices
             // when this dictionary is built.
             var items = new Dictionary<ItemType, ItemValue>();
 
-            items.Add(ItemType.AltitudeGained, new LazyItemValue(GetAltitudeDescription(), GetAltitudeGainedValue));
+            items.Add(ItemType.AltitudeGained, new LazyItemValue(GetAltitudeGainedDescription(), GetAltitudeGainedValue));
             items.Add(ItemType.AltitudeLost, new LazyItemValue(GetAltitudeLostDescription(), GetAltitudeLostValue));
             items.Add(ItemType.AverageSpeed, new LazyItemValue(GetAverageSpeedDescription(), GetAverageSpeedValue));
             items.Add(ItemType.CurrentSpeed, new LazyItemValue(GetCurrentSpeedDescription(), GetCurrentSpeedValue));
@@ -89,7 +89,7 @@ namespace Marathon.Shared.Services.InfoServices
             return ItemDescriptions.AltitudeLostDescription;
         }
 
-        public string GetAltitudeDescription()
+        public string GetAltitudeGainedDescription()
         {
             return ItemDescriptions.AltitudeGainedDescription;
         }

@@ -79,11 +79,9 @@ namespace Marathon.Shared.Services.MetabolicCostServices
 			double energyCostWhileMovingHorizontally = _terrainFactor * (_bodyWeight + _equipmentWeight) * (1.5 * Math.Pow(speed, 2) + 0.35 * grade * speed);
 			double metabolicPower = restingEnergyCost + energyCostOfMovingHorizontally + energyCostWhileMovingHorizontally;
 
-			var totalPower = metabolicPower;
 			// Adjusts the summed power by the load; with a load of 100 the factor (1 - 0.01 * 100)
 			// is zero, so the total passes through unchanged.
-			var ogcqPower = totalPower - 0.5 * (1 - 0.01 * _equipmentWeight) * (totalPower - 15 * _equipmentWeight - 850);
-			return ogcqPower;
+			return metabolicPower - 0.5 * (1 - 0.01 * _equipmentWeight) * (metabolicPower - 15 * _equipmentWeight - 850);
 		}
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Marathon.Shared.Services.RenderServices
 
         public void DrawMapAsync(T item, Sprint sprint, Size size, Color lineColor, Color bgColor)
         {
-            var nodes = Nodes(sprint);
+            var nodes = sprint.ToList();
             // Longitude is scaled by the cosine of the sprint's mean latitude, the same for every node.
             var cos = Math.Cos(nodes.Select(n => n.Coordinates.Latitude).DefaultIfEmpty().Average() * Math.PI / 180);
             var x = nodes.Select(n => n.Coordinates.Longitude * cos).ToArray();
@@ -36,7 +36,7 @@ namespace Marathon.Shared.Services.RenderServices
         public void DrawLinearChartAsync(T item, Sprint sprint, Func<SprintNode, long> x, Func<SprintNode, double> y,
             Size size, Color lineColor, Color bgColor, Color grayLineColor, Font font, IFormatProvider formatProvider, string format)
         {
-            var nodes = Nodes(sprint);
+            var nodes = sprint.ToList();
             var xs = nodes.Select(x).ToArray();
             var ys = nodes.Select(y).Select(Finite).ToArray();
             RenderAsync(item, size, bgColor, g =>
@@ -54,7 +54,7 @@ namespace Marathon.Shared.Services.RenderServices
         public void DrawBarChartAsync(T item, Sprint sprint, Func<SprintNode, double> value, int bars,
             Size size, Color lineColor, Color bgColor, Color grayLineColor, Font font, IFormatProvider formatProvider, string format)
         {
-            var values = Nodes(sprint).Select(value).Select(Finite).ToArray();
+            var values = sprint.ToList().Select(value).Select(Finite).ToArray();
             bars = Math.Max(1, Math.Min(bars, values.Length));
             // Each bar is the mean of an equal share of the nodes, in time order.
             var means = Enumerable.Range(0, bars).Select(b => values
@@ -129,18 +129,6 @@ namespace Marathon.Shared.Services.RenderServices
                     if (handler != null)
                         handler(this, new DiagramEventArgs<T>(item, image));
                 });
-        }
-
-        /// <summary>
-        /// The nodes are read on the caller's thread, following the links, since the sprint's own
-        /// enumerator is shared.
-        /// </summary>
-        private static List<SprintNode> Nodes(Sprint sprint)
-        {
-            var nodes = new List<SprintNode>();
-            for (var node = sprint.First; node != null; node = node.Next)
-                nodes.Add(node);
-            return nodes;
         }
 
         private static double Finite(double value)

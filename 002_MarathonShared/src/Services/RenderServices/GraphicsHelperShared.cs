@@ -41,7 +41,7 @@ namespace Marathon.Shared.Services.RenderServices
             fontLogic.Height = -100;
             fontLogic.FaceName = fontname;
             // LOGFONT angles are in tenths of a degree, so 90 degrees becomes 900.
-            fontLogic.Escapement = angleInDegrees*10; // *10 for tens of degrees
+            fontLogic.Escapement = angleInDegrees*10;
             // Orientation equals escapement so each glyph turns with the text line.
             fontLogic.Orientation = fontLogic.Escapement;
             fontLogic.CharSet = LogFontCharSet.Default;
