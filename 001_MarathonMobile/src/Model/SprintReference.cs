@@ -53,11 +53,8 @@ namespace Marathon.Mobile.Model
             {
                 // Looks up calibration by Id with no sprint object, then scales the stored raw
                 // distance; every read repeats the lookup.
-                Track track = null;
-                var calibrationService = new CalibrationService();
-                var calibration = calibrationService.Get(Id, track, true);
-                var result = RawDistance * calibration.CalibrationValue;
-                return result;
+                var calibration = new CalibrationService().Get(Id, null, true);
+                return RawDistance * calibration.CalibrationValue;
             }
         }
     }

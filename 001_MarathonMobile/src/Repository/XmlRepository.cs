@@ -210,8 +210,7 @@ namespace Marathon.Mobile.Repository
             try
             {
                 string path = MapSkinPath(size, name);
-                var skin = LoadFile<SkinReference>(path + "Definition.xml");
-                return skin;
+                return LoadFile<SkinReference>(path + "Definition.xml");
             }
             catch (FileNotFoundException)
             {
@@ -304,7 +303,6 @@ namespace Marathon.Mobile.Repository
             {
                 var buffer = SprintHelper.ToCompressedBytes(sprint);
                 writer.Write(buffer);
-                buffer = null;
             }
         }
 
@@ -351,8 +349,8 @@ namespace Marathon.Mobile.Repository
             {
                 fs = new FileStream(file, FileMode.Create);
                 // The serializer is built from the runtime type, so a null obj throws here.
-                var xmlSerializerSettings = new XmlSerializer(obj.GetType());
-                xmlSerializerSettings.Serialize(fs, obj);
+                var serializer = new XmlSerializer(obj.GetType());
+                serializer.Serialize(fs, obj);
             }
             finally
             {
@@ -367,8 +365,8 @@ namespace Marathon.Mobile.Repository
             try
             {
                 fs = new FileStream(file, FileMode.Open);
-                var xmlSerializerSettings = new XmlSerializer(typeof(T));
-                return (T)xmlSerializerSettings.Deserialize(fs);
+                var serializer = new XmlSerializer(typeof(T));
+                return (T)serializer.Deserialize(fs);
             }
             finally
             {

@@ -186,23 +186,23 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
         private void SetControlValues()
         {
-            var ss = Global.Settings.Announcements;
+            var settings = Global.Settings.Announcements;
 
             // Each AnnouncementControl gets the mode directly, because the cbxMode handler is not
             // attached yet while this runs.
-            cbxMode.SelectedValue = ss.Mode;
-            announceComparation.ChangeAnnouncementMode(ss.Mode);
-            announceComparation.Selected = ss.GoalEnabled;
-            announceComparation.Value = ss.GoalInterval;
-            announceLeft.ChangeAnnouncementMode(ss.Mode);
-            announceLeft.Selected = ss.LeftEnabled;
-            announceLeft.Value = ss.LeftInterval;
-            announceSpeed.ChangeAnnouncementMode(ss.Mode);
-            announceSpeed.Selected = ss.SpeedEnabled;
-            announceSpeed.Value = ss.SpeedInterval;
-            announceTimeAndDistance.ChangeAnnouncementMode(ss.Mode);
-            announceTimeAndDistance.Selected = ss.TimeAndDistanceEnabled;
-            announceTimeAndDistance.Value = ss.TimeAndDistanceInterval;
+            cbxMode.SelectedValue = settings.Mode;
+            announceComparation.ChangeAnnouncementMode(settings.Mode);
+            announceComparation.Selected = settings.GoalEnabled;
+            announceComparation.Value = settings.GoalInterval;
+            announceLeft.ChangeAnnouncementMode(settings.Mode);
+            announceLeft.Selected = settings.LeftEnabled;
+            announceLeft.Value = settings.LeftInterval;
+            announceSpeed.ChangeAnnouncementMode(settings.Mode);
+            announceSpeed.Selected = settings.SpeedEnabled;
+            announceSpeed.Value = settings.SpeedInterval;
+            announceTimeAndDistance.ChangeAnnouncementMode(settings.Mode);
+            announceTimeAndDistance.Selected = settings.TimeAndDistanceEnabled;
+            announceTimeAndDistance.Value = settings.TimeAndDistanceInterval;
 
             // If our preferred fix sound is available, select it and enable playing it.
 
@@ -225,8 +225,8 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
             // A null saved section falls back to the Default settings, so the controls always
             // receive a value.
-            announceInterval.SetControlValues(ss.Interval ?? IntervalAnnouncementSettings.Default);
-            announcePercentage.SetControlValues(ss.Percentage ?? PercentageAnnouncementSettings.Default);
+            announceInterval.SetControlValues(settings.Interval ?? IntervalAnnouncementSettings.Default);
+            announcePercentage.SetControlValues(settings.Percentage ?? PercentageAnnouncementSettings.Default);
 
             cbxVoice.Focus();
         }
@@ -322,14 +322,14 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
             // Settings builds a new snapshot from the controls, so this count reflects unsaved
             // edits rather than Global.Settings.
-            var ss = Settings;
-            numEnabledAnnouncements += ss.GoalEnabled ? 1 : 0;
-            numEnabledAnnouncements += ss.LeftEnabled ? 1 : 0;
-            numEnabledAnnouncements += ss.SpeedEnabled ? 1 : 0;
-            numEnabledAnnouncements += ss.TimeAndDistanceEnabled ? 1 : 0;
+            var settings = Settings;
+            numEnabledAnnouncements += settings.GoalEnabled ? 1 : 0;
+            numEnabledAnnouncements += settings.LeftEnabled ? 1 : 0;
+            numEnabledAnnouncements += settings.SpeedEnabled ? 1 : 0;
+            numEnabledAnnouncements += settings.TimeAndDistanceEnabled ? 1 : 0;
             // The percentage and interval controls are expected to return non-null Settings here.
-            numEnabledAnnouncements += ss.Percentage.Enabled ? 1 : 0;
-            numEnabledAnnouncements += ss.Interval.Enabled ? 1 : 0;
+            numEnabledAnnouncements += settings.Percentage.Enabled ? 1 : 0;
+            numEnabledAnnouncements += settings.Interval.Enabled ? 1 : 0;
 
             return numEnabledAnnouncements;
         }
@@ -343,31 +343,31 @@ namespace Marathon.Mobile.Presentation.UserInterface
             {
                 // Each read builds a fresh object from the current control state. Nothing is
                 // written to Global.Settings here.
-                var ss = new AnnouncementSettings();
+                var settings = new AnnouncementSettings();
 
-                ss.GoalEnabled = announceComparation.Selected;
-                ss.GoalInterval = announceComparation.Value;
-                ss.LeftEnabled = announceLeft.Selected;
-                ss.LeftInterval = announceLeft.Value;
-                ss.SpeedEnabled = announceSpeed.Selected;
-                ss.SpeedInterval = announceSpeed.Value;
-                ss.TimeAndDistanceEnabled = announceTimeAndDistance.Selected;
-                ss.TimeAndDistanceInterval = announceTimeAndDistance.Value;
-                ss.Mode = (AnnouncementMode)cbxMode.SelectedValue;
+                settings.GoalEnabled = announceComparation.Selected;
+                settings.GoalInterval = announceComparation.Value;
+                settings.LeftEnabled = announceLeft.Selected;
+                settings.LeftInterval = announceLeft.Value;
+                settings.SpeedEnabled = announceSpeed.Selected;
+                settings.SpeedInterval = announceSpeed.Value;
+                settings.TimeAndDistanceEnabled = announceTimeAndDistance.Selected;
+                settings.TimeAndDistanceInterval = announceTimeAndDistance.Value;
+                settings.Mode = (AnnouncementMode)cbxMode.SelectedValue;
                 // Convert.ToString turns a null selection into an empty string, not null.
-                ss.Voice = Convert.ToString(cbxVoice.SelectedItem);
-                ss.Language = Convert.ToString(cbxLanguage.SelectedItem);
-                ss.ExcludeSeconds = cbxExcludeSeconds.Checked;
-                ss.HighDecimalDetails = cbxIncreaseDecimalDetails.Checked;
+                settings.Voice = Convert.ToString(cbxVoice.SelectedItem);
+                settings.Language = Convert.ToString(cbxLanguage.SelectedItem);
+                settings.ExcludeSeconds = cbxExcludeSeconds.Checked;
+                settings.HighDecimalDetails = cbxIncreaseDecimalDetails.Checked;
                 // An empty string means "play nothing on fix". The selected sound is kept only
                 // while the checkbox is checked.
-                ss.GpsFixSound = cbxPlayOnFix.Checked
+                settings.GpsFixSound = cbxPlayOnFix.Checked
                     ? Convert.ToString(cbPlayOnFix.SelectedItem)
                     : string.Empty;
-                ss.Interval = announceInterval.Settings;
-                ss.Percentage = announcePercentage.Settings;
+                settings.Interval = announceInterval.Settings;
+                settings.Percentage = announcePercentage.Settings;
 
-                return ss;
+                return settings;
             }
         }
 

@@ -346,11 +346,11 @@ namespace Marathon.Mobile.Presentation.UserInterface
         private void AddSprints(IEnumerable<SprintReference> sprints)
         {
             lvSprint.Items.Clear();
-            foreach (var sprintRefref in sprints)
+            foreach (var sprintReference in sprints)
             {
                 // The Tag keeps the SprintReference so the selection properties can return it
                 // without parsing the row text.
-                lvSprint.Items.Add(new ListViewItem(AddSprint(sprintRefref)) { Tag = sprintRefref });
+                lvSprint.Items.Add(new ListViewItem(AddSprint(sprintReference)) { Tag = sprintReference });
             }
         }
 

@@ -24,27 +24,26 @@ namespace Marathon.Mobile.Services.ExportServices
 		/// </summary>
         public void Export(Sprint sprint, string track)
         {
-			using (var saveFileDialog1 = new SaveFileDialog())
+			using (var saveFileDialog = new SaveFileDialog())
 			{
-				saveFileDialog1.Filter = "Keyhole Markup Lang. (*.kml)|*.kml|GPS Exchange Format (*.gpx)|*.gpx|Comma Sep. Values (*.csv)|*.csv";
-				bool showDialog = (saveFileDialog1.ShowDialog() == DialogResult.OK);
-				if (showDialog)
+				saveFileDialog.Filter = "Keyhole Markup Lang. (*.kml)|*.kml|GPS Exchange Format (*.gpx)|*.gpx|Comma Sep. Values (*.csv)|*.csv";
+				if (saveFileDialog.ShowDialog() == DialogResult.OK)
 				{
 					Cursor.Current = Cursors.WaitCursor;
 
 					// FilterIndex is 1-based in filter order: 1 is KML, 2 is GPX, anything else
 					// CSV.
-					if (saveFileDialog1.FilterIndex == 2)
+					if (saveFileDialog.FilterIndex == 2)
 					{
-						SaveGpx(sprint, track, saveFileDialog1.FileName);
+						SaveGpx(sprint, track, saveFileDialog.FileName);
 					}
-					else if (saveFileDialog1.FilterIndex == 1)
+					else if (saveFileDialog.FilterIndex == 1)
 					{
-						SaveKml(sprint, track, saveFileDialog1.FileName);
+						SaveKml(sprint, track, saveFileDialog.FileName);
 					}
 					else
 					{
-						SaveCsv(sprint, saveFileDialog1.FileName);
+						SaveCsv(sprint, saveFileDialog.FileName);
 					}
 
 					// An exception while saving skips this line and leaves the wait cursor

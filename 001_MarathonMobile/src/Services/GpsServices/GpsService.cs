@@ -312,8 +312,7 @@ namespace Marathon.Mobile.Services.GpsServices
             if (position.PositionDilutionOfPrecisionValid) return position.PositionDilutionOfPrecision;
             if (position.HorizontalDilutionOfPrecisionValid && position.VerticalDilutionOfPrecisionValid)
             {
-                float dopEstimate = (float)Math.Sqrt(Math.Pow(position.HorizontalDilutionOfPrecision, 2) + Math.Pow(position.VerticalDilutionOfPrecision, 2));
-                return dopEstimate;
+                return (float)Math.Sqrt(Math.Pow(position.HorizontalDilutionOfPrecision, 2) + Math.Pow(position.VerticalDilutionOfPrecision, 2));
             }
             return 100f;
         }
@@ -355,7 +354,7 @@ namespace Marathon.Mobile.Services.GpsServices
             }
             if (position.TimeValid && position.LongitudeValid && position.LatitudeValid)
             {
-                DateTime a = position.Time;
+                DateTime time = position.Time;
 
                 // Ignore first valid position
                 if (_ignorePositionTime == DateTime.MinValue)
@@ -363,7 +362,7 @@ namespace Marathon.Mobile.Services.GpsServices
                     // MinValue means no reading with a valid time has been seen yet. That first
                     // reading is remembered and rejected, and later readings with the same time
                     // are rejected too.
-                    _ignorePositionTime = a;
+                    _ignorePositionTime = time;
                     return false;
                 }
 
@@ -372,7 +371,7 @@ namespace Marathon.Mobile.Services.GpsServices
                     return true;
 
                 // Ignore positions with the same time as the first valid position.
-                if (_ignorePositionTime != a)
+                if (_ignorePositionTime != time)
                 {
                     // MaxValue marks the start-up phase as over: from here on every reading with
                     // valid time, latitude and longitude passes this check. Only the first valid

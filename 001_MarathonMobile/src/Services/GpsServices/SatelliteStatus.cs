@@ -35,15 +35,13 @@ namespace Marathon.Mobile.Services.GpsServices
                 return null;
             }
 
-            var result = new SatelliteStatus
+            return new SatelliteStatus
             {
                 DOP = GpsService.GetDop(pos),
                 SatellitesInView = pos.SatellitesInViewCount,
                 ValidDop = GpsService.ValidDop(pos),
                 Satellites = pos.SatelliteCount
             };
-
-            return result;
         }
 
         /// <summary>

@@ -192,7 +192,7 @@ namespace Marathon.Mobile.Services.GraphicServices
 		    SHGetUIMetrics(metric, ref pixels, 4, 0);
 
 			//  http://msdn.microsoft.com/en-us/library/ms909266.aspx
-			return (metric == UIMetric.Point || metric == UIMetric.Scale) ? ((float)pixels) / 100.0f : (float)pixels;
+			return (metric == UIMetric.Point || metric == UIMetric.Scale) ? pixels / 100.0f : pixels;
         }
 	}
 }

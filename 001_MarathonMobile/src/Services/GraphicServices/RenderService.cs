@@ -495,7 +495,7 @@ namespace Marathon.Mobile.Services.GraphicServices
                     {
                         _diagram.Dispose();
                     }
-                    _diagram = (Image)e.Image;
+                    _diagram = e.Image;
                 }
                 // Raised outside the lock so listeners that repaint can take it themselves without
                 // blocking.

@@ -142,18 +142,7 @@ namespace Marathon.Mobile.Services.GraphicServices
 
         public static string GetSelectedSkin(Size screenSize)
         {
-            var skin = string.Empty;
-
-            if (IsLandscape(screenSize))
-            {
-                skin = Global.Settings.LandscapeSkin;
-            }
-            else
-            {
-                skin = Global.Settings.Skin;
-            }
-            
-            return skin; 
+            return IsLandscape(screenSize) ? Global.Settings.LandscapeSkin : Global.Settings.Skin;
         }
 
         private static bool IsLandscape(Size size)

@@ -24,7 +24,7 @@ namespace Marathon.Mobile.Services.InfoServices
         public Dictionary<ItemType, ItemValue> GetItems()
         {
             var items = new Dictionary<ItemType, ItemValue>();
-            items.Add(ItemType.AltitudeGained, new LazyItemValue(GetAltitudeDescription(), GetAltitudeGainedValue));
+            items.Add(ItemType.AltitudeGained, new LazyItemValue(GetAltitudeGainedDescription(), GetAltitudeGainedValue));
             items.Add(ItemType.AltitudeLost, new LazyItemValue(GetAltitudeLostDescription(), GetAltitudeLostValue));
             items.Add(ItemType.AverageSpeed, new LazyItemValue(GetAverageSpeedDescription(), GetAverageSpeedValue));
             items.Add(ItemType.CurrentSpeed, new LazyItemValue(GetCurrentSpeedDescription(), GetCurrentSpeedValue));
@@ -55,7 +55,7 @@ namespace Marathon.Mobile.Services.InfoServices
             return MainResources.AltitudeLostDescription;
         }
 
-        public string GetAltitudeDescription()
+        public string GetAltitudeGainedDescription()
         {
             return MainResources.AltitudeGainedDescription;
         }

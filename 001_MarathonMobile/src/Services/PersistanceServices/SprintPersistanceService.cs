@@ -116,7 +116,7 @@ namespace Marathon.Mobile.Services.PersistanceServices
 		{
 			// All values use the invariant culture so a device with comma decimals writes a file
 			// that ParseNode can still read.
-			string line = string.Join(
+			return string.Join(
 			  ";",
 			  new string[]
 			    {
@@ -129,7 +129,6 @@ namespace Marathon.Mobile.Services.PersistanceServices
 			      node.AltitudeValid.ToString(CultureInfo.InvariantCulture),
 			      node.Ignore.ToString(CultureInfo.InvariantCulture)
 			    });
-			return line;
 		}
 
 		public void Clear()

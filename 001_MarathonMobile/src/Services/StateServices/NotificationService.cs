@@ -79,7 +79,7 @@ namespace Marathon.Mobile.Services.StateServices
                         {
                             // The current power state is read as a little-endian uint at byte
                             // offset 4 of the message.
-                            uint dwCurrDx = (uint) ByteToUInt(data, 4);
+                            uint dwCurrDx = ByteToUInt(data, 4);
                             PowerState = (PowerState)dwCurrDx;
 
                             if (PowerStatusChanged != null)

@@ -105,8 +105,7 @@ namespace Marathon.Mobile.Services.UploadService
         private static string GetGeoCoord(double coord)
         {
             //See http://en.wikipedia.org/wiki/Geotagging#Reference:_Geographic_coordinate_conversion
-            var str = coord.ToString("0.########", CultureInfo.InvariantCulture);
-            return str;
+            return coord.ToString("0.########", CultureInfo.InvariantCulture);
         }
     }              
 }

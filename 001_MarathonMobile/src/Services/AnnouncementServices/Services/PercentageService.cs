@@ -169,7 +169,7 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Services
         {
             // Rounded down, so 2.5 of 10 gives 25. The sprint distance must use the same unit as
             // _distance.
-            return (int)Math.Floor((double)_sprint.Distance / _distance * 100);
+            return (int)Math.Floor(_sprint.Distance / _distance * 100);
         }
         #endregion
     }
