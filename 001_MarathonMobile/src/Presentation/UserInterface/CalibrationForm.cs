@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Marathon.Mobile.Model;
 using Marathon.Mobile.Model.Enums;
 using Marathon.Mobile.Repository;
-using Marathon.Mobile.Resources.Misc;
 using Marathon.Mobile.Services.CalibrationServices;
 using Marathon.Mobile.Services.FormatServices;
 using Marathon.Mobile.Utilities;

@@ -1,4 +1,3 @@
-using Marathon.Mobile.Resources.Misc;
 
 namespace Marathon.Mobile.Presentation.UserInterface
 {

@@ -5,7 +5,6 @@ using Marathon.Mobile.Services;
 using System.Drawing;
 using Marathon.Shared.Services.RenderServices;
 using Marathon.Mobile.ManagedGpsApi.HardwareDevice;
-using Marathon.Mobile.Resources;
 using Marathon.Mobile.Services.GpsServices;
 
 namespace Marathon.Mobile.Presentation.UserInterface

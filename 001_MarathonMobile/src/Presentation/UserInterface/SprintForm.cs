@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Marathon.Mobile.Helpers;
 using Marathon.Mobile.Model;
 using Marathon.Mobile.Repository;
 using Marathon.Mobile.Services.FormatServices;

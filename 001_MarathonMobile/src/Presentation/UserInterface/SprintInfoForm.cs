@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Marathon.Mobile.Helpers;
 using Marathon.Mobile.Model;
 using Marathon.Mobile.Repository;
 using Marathon.Mobile.Services.FormatServices;

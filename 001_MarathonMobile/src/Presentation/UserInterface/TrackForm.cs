@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Marathon.Mobile.Model;
 using Marathon.Mobile.Repository;
-using Marathon.Mobile.Resources;
 
 namespace Marathon.Mobile.Presentation.UserInterface
 {

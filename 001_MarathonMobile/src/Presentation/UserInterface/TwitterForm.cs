@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Text;
 using System.Windows.Forms;
 using Marathon.Mobile.Model;
-using Marathon.Mobile.Presentation.Resources;
 using Marathon.Mobile.Services;
 using Marathon.Mobile.Services.UploadService;
 using Marathon.Mobile.Utilities;

@@ -1,11 +1,9 @@
 namespace Marathon.Mobile.Presentation.UserInterface
 {
     using System.Windows.Forms;
-    using Marathon.Mobile.Presentation.Presenters;
     using Marathon.Mobile.Repository;
     using Marathon.Mobile.Model;
     using Marathon.Mobile.Services.CalibrationServices;
-    using Marathon.Mobile.Services.RepositoryServices;
     using Marathon;
     using Marathon.Mobile.Services.FormatServices;
     using Marathon.Shared.Model;

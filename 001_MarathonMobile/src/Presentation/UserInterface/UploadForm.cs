@@ -6,7 +6,6 @@ using Marathon.Mobile.Repository;
 using Marathon.Mobile.Model;
 using System.Linq;
 using Marathon.Mobile.Services.CalibrationServices;
-using Marathon.Mobile.Services.RepositoryServices;
 using Marathon;
 using Marathon.Mobile.Services.FormatServices;
 using Marathon.Shared.Model;

@@ -1,7 +1,5 @@
 using System;
-using Marathon.Mobile.Services.LogServices;
 using System.Threading;
-using Marathon.Mobile.Managed;
 using Marathon.Mobile.Services.StateServices.PInvoke;
 
 namespace Marathon.Mobile.Services.StateServices

@@ -6,7 +6,6 @@ using Hammock.Web;
 using System.Net;
 using Marathon.Mobile.Model;
 using System.Globalization;
-using Hammock.Serialization;
 using Marathon.Shared.Services.LogServices;
 
 namespace Marathon.Mobile.Services.UploadService

@@ -5,9 +5,7 @@ using Marathon.Shared.Utilities.EarthStructures;
 using Marathon.Mobile.Presentation.UserInterface;
 using Marathon.Shared.Model;
 using System.Reflection;
-using Marathon.Shared.Utilities.SharedMath;
 using Marathon.Mobile.Repository;
-using Marathon.Mobile.Remote;
 
 namespace Marathon.Mobile.Services.UploadService
 {

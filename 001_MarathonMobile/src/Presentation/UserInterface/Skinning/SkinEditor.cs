@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Marathon.Mobile.Resources;
 using Marathon.Mobile.Model;
 using System.Drawing;
 using Marathon.Shared.Model.Enums;

@@ -1,4 +1,3 @@
-using Marathon.Mobile.Services.AnnouncementServices.Model;
 
 namespace Marathon.Mobile.Services.AnnouncementServices.Instructions
 {

@@ -6,7 +6,6 @@ namespace Marathon.Mobile.Services.AnnouncementServices.Services
     using Marathon.Mobile.Model;
     using Marathon.Mobile.Services.AnnouncementServices.Instructions;
     using Marathon.Mobile.Services.FormatServices;
-    using Marathon.Mobile.TextToSpeech;
     using Marathon.Shared.Model;
 
     public class DistanceLeftService : AnnouncementServiceBase
