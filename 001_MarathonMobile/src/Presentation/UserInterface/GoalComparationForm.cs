@@ -26,7 +26,7 @@ namespace Marathon.Mobile.Presentation.UserInterface
 
             InitializeLocalization();
 
-            _formatService = new FormatService((Global.Settings));
+            _formatService = new FormatService(Global.Settings);
             // ComparationSettings refers to the same object as Global.Settings.GoalComparation, so
             // edits made on this form, including slider moves and a new sprint pick, land in the
             // global settings even if the user cancels.
