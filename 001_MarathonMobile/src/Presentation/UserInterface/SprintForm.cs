@@ -349,22 +349,20 @@ namespace Marathon.Mobile.Presentation.UserInterface
             {
                 // The Tag keeps the SprintReference so the selection properties can return it
                 // without parsing the row text.
-                lvSprint.Items.Add(new ListViewItem(AddSprint(sprintReference)) { Tag = sprintReference });
+                lvSprint.Items.Add(new ListViewItem(CreateSprintRow(sprintReference)) { Tag = sprintReference });
             }
         }
 
-        private string[] AddSprint(SprintReference sprint)
+        private string[] CreateSprintRow(SprintReference sprint)
         {
             var t = sprint.Time;
-            var item = new string[]
+            return new string[]
                       {
                           Convert.ToString(sprint.Id),
                           Convert.ToString(sprint.Start.ToLocalTime(), Global.CurrentCulture),
                           String.Format(_formatService.DistanceFormatProvider, "{0:##S}", sprint.Distance),
                           String.Format("{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds)
                       };
-
-            return item;
         }
 
         private void miCancel_Click(object sender, EventArgs e)
